@@ -345,7 +345,7 @@ namespace Infragistics.Win.UltraWinDock
                 this.captionStyle = value;
                 this.InvalidatePaneControls(true, false, true);
 
-                NotifyPropChange(PropertyIds.WindowStyle);
+                NotifyPropChange(PropertyIds.CaptionStyle);
             }
         }
 

@@ -900,7 +900,7 @@ namespace Infragistics.Win.UltraWinDock
 			if ( this.ShouldSerializeDefaultPaneSettings() )
 				Utils.SerializeProperty( info, "DefaultPaneSettings", this.defaultPaneSettings );
 
-			if ( dragWindowStyle != DockablePaneDragWindowStyle.Default )
+			if ( dragWindowStyle != DragWindowStyleDefault )
 				Utils.SerializeProperty( info, "DragWindowStyle", this.dragWindowStyle );
 
 			if ( this.ShouldSerializeCursor( ) )
@@ -958,10 +958,10 @@ namespace Infragistics.Win.UltraWinDock
 			if ( !this.useDefaultContextMenus )
 				Utils.SerializeProperty( info, "UseDefaultContextMenus", this.useDefaultContextMenus );
 
-			if ( this.showUnpinnedTabAreas != ShowUnpinnedTabAreas.Default )
+			if ( this.showUnpinnedTabAreas != DefaultableBoolean.Default )
 				Utils.SerializeProperty( info, "ShowUnpinnedTabAreas", this.showUnpinnedTabAreas );
 
-			if ( this.captionButtonStyle != CaptionButtonStyle.Default )
+			if ( this.captionButtonStyle != UIElementButtonStyle.Default )
 				Utils.SerializeProperty( info, "CaptionButtonStyle", this.captionButtonStyle );
 
 			if ( !this.hotTracking )
@@ -973,9 +973,8 @@ namespace Infragistics.Win.UltraWinDock
 			if ( this.dragWindowOpacity != 0.5 )
 				Utils.SerializeProperty( info, "DragWindowOpacity", this.dragWindowOpacity );
 
-			// Right is treated as the default caption button alignment, so only Left or other
-			// values are written.
-			if ( this.captionButtonAlignment != CaptionButtonAlignment.Right )
+			// Far is the default caption button alignment, so only Near is written.
+			if ( this.captionButtonAlignment != CaptionButtonAlignmentDefault )
 				Utils.SerializeProperty( info, "CaptionButtonAlignment", this.captionButtonAlignment );
 
 			if ( !this.showDisabledButtons )
@@ -986,7 +985,7 @@ namespace Infragistics.Win.UltraWinDock
 			if ( this.AnimationSpeed != AnimationSpeed.StandardSpeed )
 				Utils.SerializeProperty( info, "AnimationSpeed", this.AnimationSpeed );
 
-			if ( this.WindowStyle != UIWindowStyle.Default )
+			if ( this.WindowStyle != WindowStyleDefault )
 				Utils.SerializeProperty( info, "WindowStyle", this.WindowStyle );
 			if ( this.CaptionStyle != CaptionStyle.Default )
 				Utils.SerializeProperty( info, "CaptionStyle", this.CaptionStyle );
@@ -1006,13 +1005,13 @@ namespace Infragistics.Win.UltraWinDock
 
 			if (!this.CompressUnpinnedTabs)
 			    Utils.SerializeProperty(info, "CompressUnpinnedTabs", this.CompressUnpinnedTabs);
-			if (this.UnpinnedTabStyle != UnpinnedTabStyle.Default)
+			if (this.UnpinnedTabStyle != Infragistics.Win.UltraWinTabs.TabStyle.Default)
                 Utils.SerializeProperty(info, "UnpinnedTabStyle", this.UnpinnedTabStyle);
 
 			if (this.UnpinnedTabHoverAction != UnpinnedTabHoverAction.Default)
 				Utils.SerializeProperty( info, "UnpinnedTabHoverAction", this.UnpinnedTabHoverAction );
 
-            if (this.LayoutStyle != LayoutStyle.Default)
+            if (this.LayoutStyle != LayoutStyleDefault)
                 Utils.SerializeProperty(info, "LayoutStyle", this.LayoutStyle);
 		}
 

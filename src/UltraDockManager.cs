@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
+using System.ComponentModel.Design.Serialization;
 using Infragistics.Shared;
 using Infragistics.Shared.Serialization;
 using Infragistics.Shared.Collections;

@@ -1,0 +1,58 @@
+namespace Infragistics.Win.UltraWinDock
+{
+	/// <summary>
+	/// Identifies the property that changed in a property change notification.
+	/// </summary>
+	public enum PropertyIds
+	{
+		AllowDrop,
+		AlphaBlendEnabled,
+		AlphaBlendMode,
+		AnimationEnabled,
+		AnimationSpeed,
+		Appearances,
+		AutoHideDelay,
+		BorderStyleSplitterBars,
+		BorderStyleUnpinnedTabArea,
+		CaptionButtonAlignment,
+		CaptionButtonStyle,
+		CaptionStyle,
+		CompressUnpinnedTabs,
+		ControlPaneClear,
+		ControlPaneRemoved,
+		ControlPanes,
+		DefaultGroupSettings,
+		DefaultPaneSettings,
+		DockAreas,
+		DragCursor,
+		DragWindowColor,
+		DragWindowOpacity,
+		DragWindowStyle,
+		FlatMode,
+		HotTracking,
+		ImageList,
+		ImageSizeCaption,
+		ImageSizeTab,
+		ImageTransparentColor,
+		LayoutStyle,
+		Pinned,
+		ScaleImages,
+		ShowCloseButton,
+		ShowDisabledButtons,
+		ShowFloatingWindows,
+		ShowMaximizeButton,
+		ShowMinimizeButton,
+		ShowPinButton,
+		ShowToolTips,
+		ShowUnpinnedTabAreas,
+		Size,
+		SplitterBarAppearance,
+		SplitterBarWidth,
+		SupportThemes,
+		UnpinnedTabAreaAppearance,
+		UnpinnedTabHoverAction,
+		UnpinnedTabStyle,
+		UseDefaultContextMenus,
+		WindowStyle
+	}
+}

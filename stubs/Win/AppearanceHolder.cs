@@ -1,0 +1,89 @@
+// Stand-in for the maker's Infragistics.Win AppearanceHolder: a small working replacement (called members only).
+using System;
+using System.Runtime.Serialization;
+using Infragistics.Shared;
+
+namespace Infragistics.Win
+{
+	/// <summary>Holds the appearance of one property (created when first read) and forwards its changes unchanged.</summary>
+	[Serializable]
+	public class AppearanceHolder : IDeserializationCallback
+	{
+		private AppearanceBase appearance;
+
+		[NonSerialized]
+		private AppearancesCollection collection;
+
+		/// <summary>Raised when a property of the held appearance changes.</summary>
+		[field: NonSerialized]
+		public event SubObjectPropChangeEventHandler SubObjectPropChanged;
+
+		/// <summary>The appearances collection of the owning component.</summary>
+		public AppearancesCollection Collection
+		{
+			get { return this.collection; }
+			set { this.collection = value; }
+		}
+
+		/// <summary>The held appearance; reading it creates one when there is none.</summary>
+		public AppearanceBase Appearance
+		{
+			get
+			{
+				if (this.appearance == null)
+					this.Attach(new Appearance());
+
+				return this.appearance;
+			}
+			set
+			{
+				if (value != this.appearance)
+					this.Attach(value);
+			}
+		}
+
+		/// <summary>True when an appearance is held.</summary>
+		public bool HasAppearance => this.appearance != null;
+
+		/// <summary>The appearance that is the Source of the changes this holder forwards (null when none).</summary>
+		public object RootAppearance => this.appearance;
+
+		/// <summary>True when an appearance is held that has a value set or belongs to a collection.</summary>
+		public bool ShouldSerialize()
+		{
+			Appearance app = this.appearance as Appearance;
+
+			return this.appearance != null &&
+				(app == null || app.ShouldSerialize() || app.Key != null);
+		}
+
+		/// <summary>Releases the held appearance.</summary>
+		public void Reset()
+		{
+			this.Attach(null);
+		}
+
+		void IDeserializationCallback.OnDeserialization(object sender)
+		{
+			AppearanceBase app = this.appearance;
+			this.appearance = null;
+			this.Attach(app);
+		}
+
+		private void Attach(AppearanceBase value)
+		{
+			if (this.appearance != null)
+				this.appearance.SubObjectPropChanged -= this.OnAppearancePropChanged;
+
+			this.appearance = value;
+
+			if (value != null)
+				value.SubObjectPropChanged += this.OnAppearancePropChanged;
+		}
+
+		private void OnAppearancePropChanged(PropChangeInfo propChange)
+		{
+			this.SubObjectPropChanged?.Invoke(propChange);
+		}
+	}
+}
