@@ -17,6 +17,8 @@ namespace Infragistics.Win.UltraWinDock
 
 		private UltraDockManager owner;
 		private ControlUIElementBase mainElement;
+		private bool isParentWindowVerified;
+		private static readonly bool isMono = Type.GetType( "Mono.Runtime" ) != null;
 
 		#endregion // Member Variables
 
@@ -89,6 +91,26 @@ namespace Infragistics.Win.UltraWinDock
 			this.Invalidate();
 		}
 
+		/// <summary>
+		/// Under Mono, the window of a control created before its parent had a window stays
+		/// under a hidden foster window; adding the control to its parent again, once the parent
+		/// has its window, moves it there.
+		/// </summary>
+		private void VerifyParentWindow()
+		{
+			Control parent = this.Parent;
+
+			if ( !isMono || this.isParentWindowVerified || parent == null || !parent.IsHandleCreated || !this.IsHandleCreated )
+				return;
+
+			int index = parent.Controls.GetChildIndex( this );
+
+			parent.Controls.Remove( this );
+			parent.Controls.Add( this );
+			parent.Controls.SetChildIndex( this, index );
+			this.isParentWindowVerified = true;
+		}
+
 		#endregion // PositionElements
 
 		#region Base Class Overrides
@@ -105,6 +127,22 @@ namespace Infragistics.Win.UltraWinDock
 		{
 			base.OnResize( e );
 			this.DirtyElements();
+		}
+
+		/// <summary>Moves the window into its parent's under Mono when the control is shown.</summary>
+		protected override void OnVisibleChanged( EventArgs e )
+		{
+			base.OnVisibleChanged( e );
+
+			if ( this.Visible )
+				this.VerifyParentWindow();
+		}
+
+		/// <summary>Verifies the parent window again for the new parent.</summary>
+		protected override void OnParentChanged( EventArgs e )
+		{
+			base.OnParentChanged( e );
+			this.isParentWindowVerified = false;
 		}
 
 		/// <summary>Passes the mouse to the elements.</summary>

@@ -147,14 +147,20 @@ namespace Infragistics.Win.UltraWinDock
 			}
 
 			// the tabs of the left and right unpinned tab areas read downwards
-			using ( StringFormat format = new StringFormat( StringFormatFlags.DirectionVertical | StringFormatFlags.NoWrap ) )
+			System.Drawing.Drawing2D.GraphicsState state = g.Save();
+
+			using ( StringFormat format = new StringFormat( StringFormatFlags.NoWrap ) )
 			using ( Brush brush = new SolidBrush( color ) )
 			{
 				format.Alignment = format.LineAlignment = StringAlignment.Center;
 				format.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
 				format.Trimming = StringTrimming.EllipsisCharacter;
-				g.DrawString( this.Pane.TabTextResolved, this.Control.Font, brush, rect, format );
+				g.TranslateTransform( rect.Right, rect.Top );
+				g.RotateTransform( 90 );
+				g.DrawString( this.Pane.TabTextResolved, this.Control.Font, brush, new RectangleF( 0, 0, rect.Height, rect.Width ), format );
 			}
+
+			g.Restore( state );
 		}
 
 		#endregion // Drawing
