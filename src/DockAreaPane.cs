@@ -116,6 +116,23 @@ namespace Infragistics.Win.UltraWinDock
 			}
 		}
 
+		/// <summary>
+		/// The area's text or, when it has none (a floating window's caption), that of its
+		/// selected pane, going down through groups without text.
+		/// </summary>
+		public override string TextResolved
+		{
+			get
+			{
+				string text = base.TextResolved;
+
+				for ( DockablePaneBase pane = this.SelectedTabPane; text.Length == 0 && pane != null; pane = pane is DockableGroupPane ? ( (DockableGroupPane)pane ).SelectedTabPane : null )
+					text = pane.TextResolved;
+
+				return text;
+			}
+		}
+
 		#endregion // Properties
 
 		#region Methods
@@ -160,6 +177,18 @@ namespace Infragistics.Win.UltraWinDock
 				m.VerifyFillPane( false );
 
 			area.DirtyElements();
+		}
+
+		/// <summary>
+		/// Closes the area; a floating one (its window's close button) closes its panes instead,
+		/// so that showing one of them shows the window again.
+		/// </summary>
+		public override void Close()
+		{
+			if ( this.dockedLocation == DockedLocation.Floating )
+				this.Close( true );
+			else
+				base.Close();
 		}
 
 		/// <summary>

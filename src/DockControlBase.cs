@@ -11,6 +11,7 @@ namespace Infragistics.Win.UltraWinDock
 	/// container whose painting and mouse input go to its main element.
 	/// </summary>
 	[System.ComponentModel.ToolboxItem( false )]
+	[System.ComponentModel.Designer( typeof( Infragistics.Win.UltraWinDock.Design.DockableControlDesignerBase ) )]
 	public abstract class DockControlBase : ContainerControl, IUltraControlElement
 	{
 		#region Member Variables

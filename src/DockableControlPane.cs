@@ -246,6 +246,7 @@ namespace Infragistics.Win.UltraWinDock
 		private void TogglePinned( bool unpin )
 		{
 			UltraDockManager m = this.LiveManager;
+			bool wasActive = !unpin && this.IsActive;
 
 			if ( m != null && this.container != null )
 			{
@@ -265,7 +266,17 @@ namespace Infragistics.Win.UltraWinDock
 			this.NotifyPropChange( PropertyIds.Pinned );
 
 			if ( m != null && this.container != null )
+			{
+				// the fill pane may change during the host's layout, which Mono does not repeat
+				if ( m.HostControl != null )
+					m.HostControl.PerformLayout();
+
+				// a pane pinned from its flyout stays active
+				if ( wasActive )
+					this.Activate();
+
 				m.FireEvent( DockManagerEventIds.AfterToggleDockState, new PaneEventArgs( this ) );
+			}
 		}
 
 		/// <summary>

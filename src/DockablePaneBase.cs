@@ -159,7 +159,7 @@ namespace Infragistics.Win.UltraWinDock
 		/// The text shown in the caption (never null).
 		/// </summary>
 		[Browsable( false )]
-		public string TextResolved
+		public virtual string TextResolved
 		{
 			get { return this.text != null ? this.text : string.Empty; }
 		}

@@ -47,6 +47,17 @@ namespace Infragistics.Win.UltraWinDock
 
 		#region Base Class Overrides
 
+		/// <summary>Shows the context menu on a right-click of the caption, where Mono shows none.</summary>
+		protected override void WndProc( ref Message m )
+		{
+			const int WM_NCRBUTTONUP = 0x00A5;
+
+			if ( m.Msg == WM_NCRBUTTONUP && this.ContextMenu != null )
+				this.ContextMenu.Show( this, this.PointToClient( Control.MousePosition ) );
+			else
+				base.WndProc( ref m );
+		}
+
 		/// <summary>Tells the manager that the active pane may have changed.</summary>
 		protected override void OnActivated( EventArgs e )
 		{

@@ -10,7 +10,8 @@ namespace Infragistics.Win.UltraWinDock
 {
 	/// <summary>
 	/// The caption of a pane: its image and text, in the active look when the pane is active,
-	/// and the buttons (close, pin, maximize, minimize) that the manager's settings allow.
+	/// and a <see cref="PaneCaptionButtonUIElement"/> for each button (close, pin, maximize,
+	/// minimize) that the manager's settings allow.
 	/// </summary>
 	public class PaneCaptionUIElement : UIElement
 	{
@@ -23,11 +24,8 @@ namespace Infragistics.Win.UltraWinDock
 
 		#region Member Variables
 
-		private PaneButton[] buttons = new PaneButton[ 0 ];
-		private Rectangle[] buttonRects = new Rectangle[ 0 ];
 		private Rectangle textRect;
-		private int pressedButton = -1;
-		private int hotButton = -1;
+		private Rectangle imageRect;
 
 		#endregion // Member Variables
 
@@ -60,7 +58,7 @@ namespace Infragistics.Win.UltraWinDock
 		{
 			get
 			{
-				this.CalculateLayout();
+				this.VerifyChildElements();
 
 				string text = this.Pane.TextResolved;
 				Control control = this.Control;
@@ -118,41 +116,86 @@ namespace Infragistics.Win.UltraWinDock
 				list.Add( button );
 		}
 
-		private void CalculateLayout()
+		/// <summary>
+		/// The pane's image: the Image of its resolved tab appearance (pane, then group, then the
+		/// manager's default settings), or the image of the manager's ImageList at that index or
+		/// key; null when none.
+		/// </summary>
+		internal static Image GetPaneImage( DockablePaneBase pane )
 		{
-			this.buttons = this.GetButtons();
-			this.buttonRects = new Rectangle[ this.buttons.Length ];
+			if ( pane == null )
+				return null;
 
+			AppearanceData appData = new AppearanceData();
+			AppearancePropFlags flags = AppearancePropFlags.Image;
+			pane.SettingsResolved.ResolveTabAppearance( ref appData, ref flags, Infragistics.Win.UltraWinTabs.TabState.Normal, false );
+
+			object image = appData.Image;
+			ImageList list = pane.Manager != null ? pane.Manager.ImageList : null;
+
+			if ( list != null && image is int && (int)image >= 0 && (int)image < list.Images.Count )
+				return list.Images[ (int)image ];
+
+			if ( list != null && image is string )
+				return list.Images[ (string)image ];
+
+			return image as Image;
+		}
+
+		/// <summary>
+		/// Places an element per shown button at the far (or near) end; the rest takes the
+		/// image, at ImageSizeCaptionResolved, and the text.
+		/// </summary>
+		protected override void PositionChildElements()
+		{
+			ArrayList old = new ArrayList();
+
+			foreach ( UIElement element in this.ChildElements )
+				old.Add( element );
+
+			this.ChildElements.Clear();
+
+			UltraDockManager manager = this.Manager;
+			PaneButton[] buttons = this.GetButtons();
 			Rectangle rect = this.Rect;
 			int size = Math.Max( 0, Math.Min( rect.Height - 4, 16 ) );
-			bool far = this.Manager == null || this.Manager.CaptionButtonAlignment == CaptionButtonAlignment.Far;
-			int top = rect.Y + ( rect.Height - size ) / 2;
+			bool far = manager == null || manager.CaptionButtonAlignment == CaptionButtonAlignment.Far;
 			int x = far ? rect.Right - 2 - size : rect.X + 2;
 
-			for ( int i = 0; i < this.buttons.Length; i++ )
+			foreach ( PaneButton button in buttons )
 			{
-				this.buttonRects[ i ] = new Rectangle( x, top, size, size );
+				PaneCaptionButtonUIElement element = null;
+
+				foreach ( PaneCaptionButtonUIElement oldElement in old )
+				{
+					if ( oldElement.Button == button )
+						element = oldElement;
+				}
+
+				if ( element == null )
+					element = new PaneCaptionButtonUIElement( this, button );
+
+				element.Rect = new Rectangle( x, rect.Y + ( rect.Height - size ) / 2, size, size );
+				this.ChildElements.Add( element );
 				x += far ? -( size + 1 ) : size + 1;
 			}
 
-			int used = this.buttons.Length * ( size + 1 ) + 2;
+			int used = buttons.Length * ( size + 1 ) + 2;
 
 			this.textRect = far
 				? new Rectangle( rect.X + 3, rect.Y, rect.Width - 3 - used, rect.Height )
 				: new Rectangle( rect.X + used + 2, rect.Y, rect.Width - used - 3, rect.Height );
-		}
+			this.imageRect = Rectangle.Empty;
 
-		private int ButtonFromPoint( Point point )
-		{
-			this.CalculateLayout();
-
-			for ( int i = 0; i < this.buttonRects.Length; i++ )
+			if ( manager != null && manager.DrawCaptionImageAndText( this.Pane ) && GetPaneImage( this.Pane ) != null )
 			{
-				if ( this.buttonRects[ i ].Contains( point ) )
-					return i;
-			}
+				Size imageSize = manager.ImageSizeCaptionResolved;
 
-			return -1;
+				this.imageRect = new Rectangle( this.textRect.X, rect.Y + ( rect.Height - imageSize.Height ) / 2,
+					Math.Max( 0, Math.Min( imageSize.Width, this.textRect.Width ) ), imageSize.Height );
+				this.textRect.X += imageSize.Width + 2;
+				this.textRect.Width -= imageSize.Width + 2;
+			}
 		}
 
 		#endregion // Layout
@@ -198,8 +241,6 @@ namespace Infragistics.Win.UltraWinDock
 
 		private void DrawGrip( Graphics g, Rectangle rect )
 		{
-			this.CalculateLayout();
-
 			Rectangle grip = new Rectangle( this.textRect.X, rect.Y + rect.Height / 2 - 3, Math.Max( 0, this.textRect.Width ), 3 );
 
 			for ( int i = 0; i < 2; i++ )
@@ -210,7 +251,18 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		/// <summary>
-		/// Draws the text and the buttons.
+		/// Draws the pane's image.
+		/// </summary>
+		protected override void DrawImage( Graphics g )
+		{
+			Image image = this.imageRect.Width > 0 ? GetPaneImage( this.Pane ) : null;
+
+			if ( image != null )
+				g.DrawImage( image, this.imageRect );
+		}
+
+		/// <summary>
+		/// Draws the text.
 		/// </summary>
 		protected override void DrawForeground( Graphics g )
 		{
@@ -220,8 +272,6 @@ namespace Infragistics.Win.UltraWinDock
 			if ( manager == null || pane == null )
 				return;
 
-			this.CalculateLayout();
-
 			bool active = this.IsActive;
 			CaptionStyle style = manager.CaptionStyleResolved;
 			Color textColor = style == CaptionStyle.Windows
@@ -230,57 +280,6 @@ namespace Infragistics.Win.UltraWinDock
 
 			if ( manager.DrawCaptionImageAndText( pane ) && this.textRect.Width > 0 )
 				TextRenderer.DrawText( g, pane.TextResolved, this.Control.Font, this.textRect, textColor, TextFlags );
-
-			for ( int i = 0; i < this.buttons.Length; i++ )
-				this.DrawButton( g, manager, pane, i );
-		}
-
-		private void DrawButton( Graphics g, UltraDockManager manager, DockablePaneBase pane, int index )
-		{
-			Rectangle rect = this.buttonRects[ index ];
-			PaneButton button = this.buttons[ index ];
-			bool enabled = pane.IsButtonEnabled( button );
-
-			AppearanceData appData = new AppearanceData();
-			AppearancePropFlags flags = AppearancePropFlags.BackColor;
-			manager.ResolveCaptionButtonAppearance( ref appData, ref flags );
-
-			if ( appData.BackColor.A > 0 )
-			{
-				using ( Brush brush = new SolidBrush( appData.BackColor ) )
-					g.FillRectangle( brush, rect );
-			}
-
-			if ( enabled && index == this.pressedButton && index == this.hotButton )
-				ControlPaint.DrawBorder3D( g, rect, Border3DStyle.SunkenOuter );
-			else if ( enabled && ( index == this.hotButton || appData.BackColor.A > 0 ) )
-				ControlPaint.DrawBorder3D( g, rect, Border3DStyle.RaisedInner );
-
-			Image image = null;
-
-			try
-			{
-				image = manager.GetPaneButtonImage( button, pane );
-			}
-			catch ( Exception )
-			{
-			}
-
-			Rectangle imageRect = Rectangle.Inflate( rect, -1, -1 );
-
-			if ( image == null )
-			{
-				TextRenderer.DrawText( g, button == PaneButton.Close ? "x" : button == PaneButton.Pin ? "o" : button == PaneButton.Maximize ? "+" : "-",
-					this.Control.Font, rect, enabled ? SystemColors.ControlText : SystemColors.GrayText,
-					TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine );
-			}
-			else if ( enabled )
-				g.DrawImage( image, imageRect );
-			else
-			{
-				using ( Bitmap bitmap = new Bitmap( image, imageRect.Size ) )
-					ControlPaint.DrawImageDisabled( g, bitmap, imageRect.X, imageRect.Y, SystemColors.Control );
-			}
 		}
 
 		#endregion // Drawing
@@ -288,55 +287,15 @@ namespace Infragistics.Win.UltraWinDock
 		#region Mouse
 
 		/// <summary>
-		/// Presses a button, or activates the pane.
+		/// Activates the pane.
 		/// </summary>
 		protected override bool OnMouseDown( MouseEventArgs e )
 		{
 			if ( e.Button != MouseButtons.Left )
 				return false;
 
-			int index = this.ButtonFromPoint( e.Location );
-
-			if ( index >= 0 )
-			{
-				this.pressedButton = this.hotButton = index;
-				this.Invalidate();
-				return true;
-			}
-
 			this.Pane.Activate();
 			return true;
-		}
-
-		/// <summary>
-		/// Clicks the pressed button when the mouse is released over it.
-		/// </summary>
-		protected override bool OnMouseUp( MouseEventArgs e )
-		{
-			int pressed = this.pressedButton;
-			int index = this.ButtonFromPoint( e.Location );
-
-			this.pressedButton = -1;
-			this.Invalidate();
-
-			if ( pressed >= 0 && pressed == index && index < this.buttons.Length && this.Pane.IsButtonEnabled( this.buttons[ index ] ) )
-				this.Pane.ProcessButtonClick( this.buttons[ index ] );
-
-			return true;
-		}
-
-		/// <summary>
-		/// Hot-tracks the button under the mouse.
-		/// </summary>
-		protected override void OnMouseMove( MouseEventArgs e )
-		{
-			int index = this.ButtonFromPoint( e.Location );
-
-			if ( index != this.hotButton )
-			{
-				this.hotButton = index;
-				this.Invalidate();
-			}
 		}
 
 		/// <summary>
@@ -348,26 +307,11 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		/// <summary>
-		/// Ends the hot-tracking of the buttons.
-		/// </summary>
-		protected override void OnMouseLeave()
-		{
-			if ( this.hotButton >= 0 )
-			{
-				this.hotButton = -1;
-				this.Invalidate();
-			}
-		}
-
-		/// <summary>
 		/// Floats a docked pane, or docks a floating one, where its settings allow.
 		/// </summary>
 		protected override bool OnDoubleClick( MouseEventArgs e )
 		{
 			DockablePaneBase pane = this.Pane;
-
-			if ( this.ButtonFromPoint( e.Location ) >= 0 )
-				return true;
 
 			if ( pane.DockedState == DockedState.Floating )
 				pane.Dock( true );

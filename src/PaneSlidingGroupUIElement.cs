@@ -76,11 +76,13 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		/// <summary>
-		/// Draws the tab text of the pane.
+		/// Draws the tab text of the pane, from the start when it does not fit.
 		/// </summary>
 		protected override void DrawForeground( Graphics g )
 		{
-			TextRenderer.DrawText( g, this.Pane.TabTextResolved, this.Control.Font, this.Rect, SystemColors.ControlText, TextFlags );
+			TextFormatFlags flags = this.ToolTipText == null ? TextFlags : TextFlags & ~TextFormatFlags.HorizontalCenter;
+
+			TextRenderer.DrawText( g, this.Pane.TabTextResolved, this.Control.Font, this.Rect, SystemColors.ControlText, flags );
 		}
 
 		#endregion // Drawing

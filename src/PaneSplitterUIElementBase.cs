@@ -127,7 +127,7 @@ namespace Infragistics.Win.UltraWinDock
 				return true;
 
 			this.isDragging = true;
-			this.dragStart = Control.MousePosition;
+			this.dragStart = this.dockingArea.PointToScreen( e.Location );
 			this.BeginDrag();
 			return true;
 		}
@@ -140,7 +140,8 @@ namespace Infragistics.Win.UltraWinDock
 			if ( !this.isDragging )
 				return;
 
-			Point point = Control.MousePosition;
+			// in screen coordinates, as the area moves while it is resized
+			Point point = this.dockingArea.PointToScreen( e.Location );
 			this.ApplyDrag( this.IsVertical ? point.X - this.dragStart.X : point.Y - this.dragStart.Y );
 			this.dockingArea.Update();
 		}

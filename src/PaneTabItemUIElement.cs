@@ -72,7 +72,10 @@ namespace Infragistics.Win.UltraWinDock
 				if ( control == null || string.IsNullOrEmpty( text ) )
 					return null;
 
-				return TextRenderer.MeasureText( text, control.Font ).Width + Padding > this.Rect.Width ? text : null;
+				Rectangle image = this.ImageRect;
+				int extent = Math.Max( this.Rect.Width, this.Rect.Height ) - ( image.IsEmpty ? 0 : image.Width + 2 );
+
+				return TextRenderer.MeasureText( text, control.Font ).Width + Padding > extent ? text : null;
 			}
 		}
 
@@ -92,7 +95,12 @@ namespace Infragistics.Win.UltraWinDock
 
 			for ( int i = 0; i < panes.Count; i++ )
 			{
-				widths[ i ] = TextRenderer.MeasureText( ( (DockablePaneBase)panes[ i ] ).TabTextResolved ?? string.Empty, font ).Width + Padding;
+				DockablePaneBase pane = (DockablePaneBase)panes[ i ];
+
+				widths[ i ] = TextRenderer.MeasureText( pane.TabTextResolved, font ).Width + Padding;
+
+				if ( pane.Manager != null && PaneCaptionUIElement.GetPaneImage( pane ) != null )
+					widths[ i ] += pane.Manager.ImageSizeTabResolved.Width + 2;
 				total += widths[ i ];
 			}
 
@@ -130,7 +138,41 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		/// <summary>
-		/// Draws the tab text; the mnemonic is underlined.
+		/// Draws the pane's image, at ImageSizeTabResolved, at the start of the tab.
+		/// </summary>
+		protected override void DrawImage( Graphics g )
+		{
+			Rectangle rect = this.ImageRect;
+			Image image = rect.IsEmpty ? null : PaneCaptionUIElement.GetPaneImage( this.Pane );
+
+			if ( image != null )
+				g.DrawImage( image, rect );
+		}
+
+		/// <summary>
+		/// The rectangle of the pane's image, or empty when it has none.
+		/// </summary>
+		private Rectangle ImageRect
+		{
+			get
+			{
+				UltraDockManager manager = WindowDockingArea.GetManager( this );
+				Rectangle rect = this.Rect;
+
+				if ( manager == null || PaneCaptionUIElement.GetPaneImage( this.Pane ) == null )
+					return Rectangle.Empty;
+
+				Size size = manager.ImageSizeTabResolved;
+
+				return rect.Height <= rect.Width
+					? new Rectangle( rect.X + 4, rect.Y + ( rect.Height - size.Height ) / 2, size.Width, size.Height )
+					: new Rectangle( rect.X + ( rect.Width - size.Width ) / 2, rect.Y + 4, size.Width, size.Height );
+			}
+		}
+
+		/// <summary>
+		/// Draws the tab text after the image, from the start when it does not fit; the
+		/// mnemonic is underlined.
 		/// </summary>
 		protected override void DrawForeground( Graphics g )
 		{
@@ -139,11 +181,26 @@ namespace Infragistics.Win.UltraWinDock
 			Color color = this.isSelected ? SystemColors.ControlText : hot ? SystemColors.HotTrack : SystemColors.GrayText;
 
 			Rectangle rect = this.Rect;
+			Rectangle imageRect = this.ImageRect;
 
 			if ( rect.Height <= rect.Width )
 			{
-				TextRenderer.DrawText( g, this.Pane.TabTextResolved, this.Control.Font, rect, color, TextFlags );
+				if ( !imageRect.IsEmpty )
+				{
+					rect.Width -= imageRect.Right + 2 - rect.X;
+					rect.X = imageRect.Right + 2;
+				}
+
+				TextFormatFlags flags = this.ToolTipText == null ? TextFlags : TextFlags & ~TextFormatFlags.HorizontalCenter;
+
+				TextRenderer.DrawText( g, this.Pane.TabTextResolved, this.Control.Font, rect, color, flags );
 				return;
+			}
+
+			if ( !imageRect.IsEmpty )
+			{
+				rect.Height -= imageRect.Bottom + 2 - rect.Y;
+				rect.Y = imageRect.Bottom + 2;
 			}
 
 			// the tabs of the left and right unpinned tab areas read downwards

@@ -168,7 +168,7 @@ namespace Infragistics.Win.UltraWinDock
 
 					// The getter creates the collection at most once, so the handler is attached
 					// exactly once per instance.
-					this.controlPanes.SubObjectPropChanged += this.subObjectPropChangeHandler;
+					this.controlPanes.SubObjectPropChanged += this.SubObjectPropChangeHandler;
 				}
 
 				return this.controlPanes;

@@ -1054,7 +1054,7 @@ namespace Infragistics.Win.UltraWinDock
 				{
 					for (int index = currentGroup.Panes.Count - 1; index >= 0; --index)
 					{
-						DockablePaneBase child = currentGroup.Panes[0];
+						DockablePaneBase child = currentGroup.Panes[currentGroup.Panes.Count - 1 - index];
 
 						// move the pane
 						this.TogglePanes(child, floatPane);

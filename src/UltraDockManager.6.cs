@@ -433,7 +433,7 @@ namespace Infragistics.Win.UltraWinDock
 			if ( control is DockableWindow || control is WindowDockingArea || control is AutoHideControl )
 			{
                 // move children of the dockable window so that we don't lose them
-                foreach ( System.Windows.Forms.Control child in control.Controls )
+                foreach ( System.Windows.Forms.Control child in new System.Collections.ArrayList( control.Controls ) )
                 {
                     if ( null == child )
                         continue;
@@ -444,7 +444,7 @@ namespace Infragistics.Win.UltraWinDock
                     // what we want to preserve
                     if ( child is DockableWindow )
                     {
-                        foreach ( System.Windows.Forms.Control grandChild in child.Controls )
+                        foreach ( System.Windows.Forms.Control grandChild in new System.Collections.ArrayList( child.Controls ) )
                         {
                             if ( null != grandChild && false == grandChild.Disposing && false == grandChild.IsDisposed )
                                 this.ReparentControl( grandChild, this.HostControl );
@@ -639,7 +639,7 @@ namespace Infragistics.Win.UltraWinDock
             if ( null != this.DesignerHost && null == this.DesignerHost.RootComponent )
                 return;
 
-			if ( !this.IsDesignMode && this.IsDisposing )
+			if ( !this.IsDesignMode && this.IsDisposing && newParent != this.HostControl )
 				return;
 
             if ( control.Disposing || control.IsDisposed )

@@ -620,10 +620,14 @@ namespace Infragistics.Win.UltraWinDock
 			// Avoid any invalidation during design
 			//
 			if ( this.IsDesignMode )
+			{
+				// The selection decides the active pane; no events are fired at design time.
+				this.activePane = FindPaneWithCriteria( null, new DoesPaneMeetCriteria( IsControlPaneActive ) ) as DockableControlPane;
 				// Don't invalidate the controls because it will cause an extra drawing
 				// of the controls causing re-paint flickering.
 				// 
 				InvalidatePaneControls( false, false, true );
+			}
 			else
 			{
 				// The active pane member variable lets us avoid redrawing pane

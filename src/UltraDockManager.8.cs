@@ -270,7 +270,7 @@ namespace Infragistics.Win.UltraWinDock
                 if (this.tooltip == null)
                 {
                     this.tooltip = new System.Windows.Forms.ToolTip();
-                    this.tooltip.AutoPopDelay = 0;
+                    this.tooltip.AutoPopDelay = 5000;
                     this.tooltip.ReshowDelay = 0;
                     this.tooltip.InitialDelay = 0;
                 }
@@ -545,7 +545,7 @@ namespace Infragistics.Win.UltraWinDock
             pt = sourceControl.PointToClient(pt);
 
             bool isMouseOverControl = sourceControl.ClientRectangle.Contains(pt);
-            if (isMouseOverControl && sourceControl.GetChildAtPoint(pt) != null)
+            if (isMouseOverControl && sourceControl.GetChildAtPoint(pt, GetChildAtPointSkip.Invisible) != null)
                 return;
 
             if (sourceControl is UnpinnedTabArea)

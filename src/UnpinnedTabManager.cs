@@ -12,6 +12,7 @@ namespace Infragistics.Win.UltraWinDock
 
 		private UnpinnedTabArea tabArea;
 		private ArrayList tabs = new ArrayList();
+		private DockableControlPane selectedTab;
 
 		#endregion // Member Variables
 
@@ -35,6 +36,16 @@ namespace Infragistics.Win.UltraWinDock
 		public override IList Tabs
 		{
 			get { return this.tabs; }
+		}
+
+		/// <summary>
+		/// The tab of the group shown in full when the tabs are compressed: the pane last flown
+		/// out, else the first.
+		/// </summary>
+		internal DockableControlPane SelectedTab
+		{
+			get { return this.selectedTab; }
+			set { this.selectedTab = value; }
 		}
 
 		#endregion // Properties

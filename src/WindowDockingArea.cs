@@ -34,6 +34,19 @@ namespace Infragistics.Win.UltraWinDock
 
 		#endregion // Member Variables
 
+		#region Constructor
+
+		/// <summary>
+		/// Creates the control; it takes no focus itself, so that a click on a caption, tab or
+		/// splitter does not activate the first pane of the area.
+		/// </summary>
+		public WindowDockingArea()
+		{
+			this.SetStyle( ControlStyles.Selectable, false );
+		}
+
+		#endregion // Constructor
+
 		#region Properties
 
 		/// <summary>
@@ -226,6 +239,7 @@ namespace Infragistics.Win.UltraWinDock
 						caption = (PaneCaptionUIElement)this.Register( typeof( PaneCaptionUIElement ), pane, null, new PaneCaptionUIElement( element, controlPane ) );
 
 					this.AddElement( element, caption, new Rectangle( rect.X, rect.Y, rect.Width, height ) );
+					caption.DirtyChildElements();
 					rect.Y += height;
 					rect.Height -= height;
 				}

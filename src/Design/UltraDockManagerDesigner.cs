@@ -5,14 +5,14 @@ using System.ComponentModel.Design;
 namespace Infragistics.Win.UltraWinDock.Design
 {
 	/// <summary>
-	/// Designer of the <see cref="UltraDockManager"/>: tells it when the design surface is
-	/// activated or deactivated and when the selection changes.
+	/// Designer of the <see cref="UltraDockManager"/>: tells it when its designer becomes active or
+	/// inactive and when the selection changes.
 	/// </summary>
 	public class UltraDockManagerDesigner : ComponentDesigner
 	{
 		#region Member Variables
 
-		private IDesignerHost host;
+		private IDesignerEventService eventService;
 		private ISelectionService selectionService;
 
 		#endregion Member Variables
@@ -29,19 +29,17 @@ namespace Infragistics.Win.UltraWinDock.Design
 		#region Base Class Overrides
 
 		/// <summary>
-		/// Hooks the designer host and the selection service.
+		/// Hooks the designer event service and the selection service.
 		/// </summary>
 		/// <param name="component">The dock manager.</param>
 		public override void Initialize( IComponent component )
 		{
 			base.Initialize( component );
 
-			this.host = this.GetService( typeof( IDesignerHost ) ) as IDesignerHost;
-			if ( null != this.host )
-			{
-				this.host.Activated += new EventHandler( this.OnHostActivated );
-				this.host.Deactivated += new EventHandler( this.OnHostDeactivated );
-			}
+			// The IDE raises the active designer change here (Mono's designer host never raises Deactivated).
+			this.eventService = this.GetService( typeof( IDesignerEventService ) ) as IDesignerEventService;
+			if ( null != this.eventService )
+				this.eventService.ActiveDesignerChanged += new ActiveDesignerEventHandler( this.OnActiveDesignerChanged );
 
 			this.selectionService = this.GetService( typeof( ISelectionService ) ) as ISelectionService;
 			if ( null != this.selectionService )
@@ -56,18 +54,14 @@ namespace Infragistics.Win.UltraWinDock.Design
 		{
 			if ( disposing )
 			{
-				if ( null != this.host )
-				{
-					this.host.Activated -= new EventHandler( this.OnHostActivated );
-					this.host.Deactivated -= new EventHandler( this.OnHostDeactivated );
-					this.host = null;
-				}
+				if ( null != this.eventService )
+					this.eventService.ActiveDesignerChanged -= new ActiveDesignerEventHandler( this.OnActiveDesignerChanged );
 
 				if ( null != this.selectionService )
-				{
 					this.selectionService.SelectionChanged -= new EventHandler( this.OnSelectionChanged );
-					this.selectionService = null;
-				}
+
+				this.eventService = null;
+				this.selectionService = null;
 			}
 
 			base.Dispose( disposing );
@@ -77,16 +71,18 @@ namespace Infragistics.Win.UltraWinDock.Design
 
 		#region Event Handlers
 
-		private void OnHostActivated( object sender, EventArgs e )
+		private void OnActiveDesignerChanged( object sender, ActiveDesignerEventArgs e )
 		{
-			if ( null != this.Manager )
-				this.Manager.DesignerActivated();
-		}
+			IDesignerHost host = this.GetService( typeof( IDesignerHost ) ) as IDesignerHost;
 
-		private void OnHostDeactivated( object sender, EventArgs e )
-		{
-			if ( null != this.Manager )
+			if ( null == this.Manager || null == host )
+				return;
+
+			if ( e.OldDesigner == host )
 				this.Manager.DesignerDeactivated();
+
+			if ( e.NewDesigner == host )
+				this.Manager.DesignerActivated();
 		}
 
 		private void OnSelectionChanged( object sender, EventArgs e )

@@ -1,0 +1,102 @@
+using System;
+using System.CodeDom;
+using System.ComponentModel.Design;
+using System.ComponentModel.Design.Serialization;
+using System.IO;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinDock;
+using Infragistics.Win.UltraWinDock.Design;
+using Xunit;
+
+namespace Tests
+{
+	public class DesignTests
+	{
+		[Fact]
+		public void ManagerOnDesignSurface()
+		{
+			DesignSurfaceManager surfaces = new DesignSurfaceManager();
+			DesignSurface surface = surfaces.CreateDesignSurface();
+			surface.BeginLoad(typeof(Form));
+			IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+			Form root = (Form)host.RootComponent;
+			UltraDockManager m = (UltraDockManager)host.CreateComponent(typeof(UltraDockManager), "ultraDockManager1");
+			try
+			{
+				m.HostControl = root;
+				TextBox tb1 = (TextBox)host.CreateComponent(typeof(TextBox), "textBox1");
+				TextBox tb2 = (TextBox)host.CreateComponent(typeof(TextBox), "textBox2");
+				root.Controls.AddRange(new Control[] { tb1, tb2 });
+
+				// Docking makes the docking area and the window through the designer host.
+				DockAreaPane area1 = m.DockControls(new Control[] { tb1 }, DockedLocation.DockedLeft, ChildPaneStyle.VerticalSplit);
+				m.DockControls(new Control[] { tb2 }, DockedLocation.DockedRight, ChildPaneStyle.VerticalSplit);
+				DockableControlPane pane1 = m.PaneFromControl(tb1), pane2 = m.PaneFromControl(tb2);
+				Control window1 = pane1.Container, dockingArea1 = area1.Container;
+				Assert.Same(host.Container, window1.Site.Container);
+				Assert.Same(host.Container, dockingArea1.Site.Container);
+				Assert.IsType<DockableControlDesignerBase>(host.GetDesigner(window1));
+				Assert.Same(root, dockingArea1.Parent);
+
+				// The selection decides the active pane; activating a pane selects its control.
+				ISelectionService selection = (ISelectionService)surface.GetService(typeof(ISelectionService));
+				selection.SetSelectedComponents(new object[] { tb2 });
+				Assert.Same(pane2, m.ActivePane);
+				selection.SetSelectedComponents(new object[] { root });
+				Assert.Null(m.ActivePane);
+				pane1.Activate();
+				Assert.Same(tb1, selection.PrimarySelection);
+				Assert.Same(pane1, m.ActivePane);
+				Assert.NotNull(new ControlPanePropertyTab().GetProperties(tb1, null)["Closed"]);
+
+				// Floating windows hide while another designer is active.
+				pane2.Float();
+				Control floating = pane2.DockAreaPane.Container.Parent;
+				surfaces.ActiveDesignSurface = surface;
+				Assert.True(floating.Visible);
+				surfaces.ActiveDesignSurface = surfaces.CreateDesignSurface();
+				Assert.False(floating.Visible);
+				surfaces.ActiveDesignSurface = surface;
+				Assert.True(floating.Visible);
+
+				// The manager's serializer writes the panes and the manager.
+				DesignerSerializationManager serialization = new DesignerSerializationManager(surface);
+				IDesignerSerializationManager sm = serialization;
+				StringWriter code = new StringWriter();
+				using (serialization.CreateSession())
+				{
+					// The provider the IDE's CodeDomDesignerLoader registers.
+					sm.AddSerializationProvider((IDesignerSerializationProvider)Activator.CreateInstance(
+						Type.GetType("System.ComponentModel.Design.Serialization.CodeDomSerializationProvider, System.Design"), true));
+					sm.Context.Push(new RootContext(new CodeThisReferenceExpression(), root));
+					CodeDomSerializer serializer = (CodeDomSerializer)sm.GetSerializer(typeof(UltraDockManager), typeof(CodeDomSerializer));
+					Assert.IsType<DockManagerSerializer>(serializer);
+					foreach (CodeStatement statement in (CodeStatementCollection)serializer.Serialize(sm, m))
+						new Microsoft.CSharp.CSharpCodeProvider().GenerateCodeFromStatement(statement, code, null);
+					Assert.Empty(serialization.Errors);
+				}
+				string text = code.ToString();
+				Assert.Contains("DockAreaPane dockAreaPane3 = new Infragistics.Win.UltraWinDock.DockAreaPane(Infragistics.Win.UltraWinDock.DockedLocation.Floating);", text);
+				Assert.Contains("dockableControlPane1.Control = this.textBox1;", text);
+				Assert.Contains("dockAreaPane1.Panes.Add(dockableControlPane1);", text);
+				Assert.Contains("this.ultraDockManager1.DockAreas.Add(dockAreaPane1);", text);
+				Assert.Contains("this.ultraDockManager1.HostControl = this;", text);
+
+				// Removing the pane destroys its window and its emptied docking area through the host.
+				m.ControlPanes.Remove(pane1);
+				Assert.True(window1.IsDisposed);
+				Assert.True(dockingArea1.IsDisposed);
+				Assert.Null(window1.Site);
+				Assert.Null(dockingArea1.Site);
+				Assert.Same(root, tb1.Parent);
+			}
+			finally
+			{
+				// Mono's DesignSurface removes its components without disposing them.
+				m.Dispose();
+				root.Dispose();
+				surfaces.Dispose();
+			}
+		}
+	}
+}

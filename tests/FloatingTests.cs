@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinDock;
+using Xunit;
+
+namespace Tests
+{
+	public class FloatingTests
+	{
+		#region Helpers
+
+		/// <summary>Lets the window manager and the forms handle their messages for a while.</summary>
+		private static void Pump(int milliseconds)
+		{
+			for (DateTime end = DateTime.Now.AddMilliseconds(milliseconds); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+		}
+
+		private static DockAreaPane Dock(Host host, DockedLocation location, ChildPaneStyle style, params string[] names)
+		{
+			TextBox[] boxes = names.Select(n => new TextBox { Name = n, Multiline = true }).ToArray();
+			host.Form.Controls.AddRange(boxes);
+			DockAreaPane area = host.Manager.DockControls(boxes, location, style);
+			Application.DoEvents();
+			return area;
+		}
+
+		private static DockableControlPane Pane(Host host, string name)
+		{
+			return host.Manager.ControlPanes.Cast<DockableControlPane>().First(p => p.Text == name);
+		}
+
+		private static IEnumerable<UIElement> All(UIElement e)
+		{
+			return new[] { e }.Concat(e.ChildElements.Cast<UIElement>().SelectMany(All));
+		}
+
+		/// <summary>The caption the control shows for the pane, laid out as drawn.</summary>
+		private static PaneCaptionUIElement Caption(Control control, DockablePaneBase pane)
+		{
+			Application.DoEvents();
+			control.Refresh();
+			return All(((IUltraControlElement)control).MainUIElement).OfType<PaneCaptionUIElement>().First(c => c.Pane == pane);
+		}
+
+		private static Point Center(Rectangle r)
+		{
+			return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+		}
+
+		private static void DoubleClick(Control control, DockablePaneBase pane)
+		{
+			Point p = Center(Caption(control, pane).Rect);
+			((IUltraControlElement)control).MainUIElement.ProcessDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
+			Application.DoEvents();
+		}
+
+		/// <summary>Pops the control's context menu up as a right-click at the point (client coordinates) does.</summary>
+		private static MenuItem[] Menu(Control control, Point point)
+		{
+			ContextMenu menu = control.ContextMenu;
+
+			if (menu == null)
+				return new MenuItem[0];
+
+			Cursor.Position = control.PointToScreen(point);
+			Application.DoEvents();
+			typeof(ContextMenu).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).First(f => f.FieldType == typeof(Control)).SetValue(menu, control);
+			typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
+			return menu.MenuItems.Cast<MenuItem>().ToArray();
+		}
+
+		private static MenuItem[] CaptionMenu(DockablePaneBase pane)
+		{
+			Control area = pane.DockAreaPane.Container;
+			return Menu(area, Center(Caption(area, pane).Rect));
+		}
+
+		/// <summary>The items as the user reads them: text, * when checked, - when disabled.</summary>
+		private static string Show(MenuItem[] items)
+		{
+			return string.Join(",", items.Select(i => i.Text + (i.Checked ? "*" : "") + (i.Enabled ? "" : "-")));
+		}
+
+		private static void Click(MenuItem[] items, string text)
+		{
+			items.First(i => i.Text == text).PerformClick();
+			Application.DoEvents();
+		}
+
+		private static FloatingWindowContainer Window(DockablePaneBase pane)
+		{
+			return pane.DockAreaPane.Container.Parent as FloatingWindowContainer;
+		}
+
+		#endregion // Helpers
+
+		[Fact]
+		public void FloatAndDockBackRaiseEventsInOrderAndCancelKeepsThePane()
+		{
+			using (Host host = new Host())
+			{
+				DockAreaPane left = Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.TabGroup, "Tree", "Notes");
+				DockableControlPane notes = Pane(host, "Notes");
+				List<string> log = new List<string>();
+				bool cancel = false;
+				host.Manager.BeforeDockChange += (s, e) => { log.Add("before " + e.Pane.Text + " " + e.ProposedPosition); e.Cancel = cancel; };
+				host.Manager.AfterDockChange += (s, e) => log.Add("after " + e.Pane.Text + " " + e.Pane.DockedState);
+
+				notes.Float();
+				Application.DoEvents();
+				FloatingWindowContainer window = Window(notes);
+				Assert.Equal(DockedState.Floating, notes.DockedState);
+				Assert.True(window.Visible);
+				Assert.Same(host.Form, window.Owner);
+				Assert.Equal("Notes", window.Text);
+				Assert.True(notes.DockAreaPane.Container.Top > 0, "the window's own caption is above its docking area");
+
+				notes.Dock(true);
+				Assert.Same(left, notes.DockAreaPane);
+				Assert.Equal(1, left.Panes.IndexOf(notes));
+				Assert.False(window.Visible);
+
+				cancel = true;
+				notes.Float();
+				Assert.Same(left, notes.DockAreaPane);
+				Assert.Equal(new[] { "before Notes Floating", "after Notes Floating", "before Notes DockedLeft", "after Notes Docked", "before Notes Floating" }, log);
+			}
+		}
+
+		[Fact]
+		public void CaptionDoubleClickFloatsAndTheWindowCaptionDocksBack()
+		{
+			using (Host host = new Host())
+			{
+				DockAreaPane left = Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.VerticalSplit, "Tree", "Notes");
+				DockableControlPane tree = Pane(host, "Tree");
+				tree.Settings.AllowFloating = DefaultableBoolean.False;
+				DoubleClick(left.Container, tree);
+				Assert.Equal(DockedState.Docked, tree.DockedState);
+
+				tree.Settings.AllowFloating = DefaultableBoolean.Default;
+				DoubleClick(left.Container, tree);
+				Assert.Equal(DockedState.Floating, tree.DockedState);
+
+				// the window's caption names the pane and docks the whole window back
+				FloatingWindowContainer window = Window(tree);
+				Assert.Equal("Tree", tree.DockAreaPane.TextResolved);
+				DoubleClick(window, tree.DockAreaPane);
+				Assert.Same(left, tree.DockAreaPane);
+				Assert.Equal(0, left.Panes.IndexOf(tree));
+			}
+		}
+
+		[Fact]
+		public void FloatingWindowFollowsShowFloatingWindowsAndItsCloseButtonHidesItsPanes()
+		{
+			using (Host host = new Host())
+			{
+				Dock(host, DockedLocation.DockedRight, ChildPaneStyle.TabGroup, "Tree");
+				DockableControlPane tree = Pane(host, "Tree");
+				tree.Float();
+				FloatingWindowContainer window = Window(tree);
+				tree.DockAreaPane.FloatingLocation = new Point(300, 200);
+
+				// a window manager places a window shown again (with an active host): it must come back where it was
+				host.Form.Activate();
+				Pump(300);
+				host.Manager.ShowFloatingWindows = false;
+				Assert.False(window.Visible);
+				Pump(100);
+				host.Manager.ShowFloatingWindows = true;
+				Pump(300);
+				Assert.True(window.Visible);
+				Assert.Equal(new Point(300, 200), window.Location);
+
+				tree.DockAreaPane.ProcessButtonClick(PaneButton.Close);
+				Assert.False(window.Visible);
+				Assert.True(tree.Closed);
+				tree.Show();
+				Assert.True(window.Visible);
+			}
+		}
+
+		[Fact]
+		public void TabGroupFloatsAndDocksBackWhole()
+		{
+			using (Host host = new Host())
+			{
+				DockAreaPane left = Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.TabGroup, "Tree", "Notes", "Log");
+				left.Float();
+				DockAreaPane floating = Pane(host, "Tree").DockAreaPane;
+				Assert.Equal(DockedLocation.Floating, floating.DockedLocation);
+				Assert.Equal(ChildPaneStyle.TabGroup, floating.ChildPaneStyle);
+				Assert.Equal(new[] { "Tree", "Notes", "Log" }, floating.Panes.Cast<DockablePaneBase>().Select(p => p.Text));
+
+				floating.Dock(true);
+				Assert.Equal(new[] { "Tree", "Notes", "Log" }, left.Panes.Cast<DockablePaneBase>().Select(p => p.Text));
+
+				// a closed first pane stays behind; the others still go back
+				left.Float();
+				Pane(host, "Tree").Close();
+				floating.Dock(true);
+				Assert.Equal(new[] { "Notes", "Log" }, left.Panes.Cast<DockablePaneBase>().Select(p => p.Text));
+				Assert.Same(floating, Pane(host, "Tree").DockAreaPane);
+			}
+		}
+
+		[Fact]
+		public void PanesRememberTheirParentsAndUnreferencedAreasGo()
+		{
+			using (Host host = new Host())
+			{
+				DockAreaPane left = Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.TabGroup, "Tree");
+				DockableControlPane tree = Pane(host, "Tree");
+				tree.Float();
+				DockAreaPane floating = tree.DockAreaPane;
+				FloatingWindowContainer window = Window(tree);
+				Assert.Same(left, tree.ParentDocked);
+				Assert.Same(floating, tree.ParentFloating);
+
+				// both areas stay while a pane remembers them, the emptied one too
+				tree.Dock(true);
+				Assert.Same(left, tree.DockAreaPane);
+				Assert.Contains(floating, host.Manager.DockAreas.Cast<DockAreaPane>());
+				tree.Float();
+				Assert.Same(floating, tree.DockAreaPane);
+				Assert.Same(window, Window(tree));
+
+				// docked elsewhere, the old docked area is forgotten and removed
+				tree.Dock(false);
+				Assert.NotSame(left, tree.DockAreaPane);
+				Assert.DoesNotContain(left, host.Manager.DockAreas.Cast<DockAreaPane>());
+				Assert.Contains(floating, host.Manager.DockAreas.Cast<DockAreaPane>());
+
+				host.Manager.ControlPanes.Remove(tree);
+				Application.DoEvents();
+				Assert.DoesNotContain(floating, host.Manager.DockAreas.Cast<DockAreaPane>());
+				Assert.True(window.IsDisposed);
+			}
+		}
+
+		[Fact]
+		public void ContextMenusShowStatesAndDoTheirAction()
+		{
+			using (Host host = new Host())
+			{
+				DockAreaPane left = Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.TabGroup, "Tree", "Notes");
+				DockableControlPane tree = Pane(host, "Tree"), notes = Pane(host, "Notes");
+				MenuItem[] items = CaptionMenu(tree);
+				Assert.Equal("Hide,Floating,Auto Hide", Show(items));
+				Click(items, "Floating");
+				Assert.Equal(DockedState.Floating, tree.DockedState);
+
+				items = CaptionMenu(tree);
+				Assert.Equal("Hide,Floating*", Show(items));
+				Click(items, "Floating");
+				Assert.Same(left, tree.DockAreaPane);
+
+				// the tab of a pane: its own menu
+				PaneTabItemUIElement tab = All(left.Container.MainUIElement).OfType<PaneTabItemUIElement>().First(t => t.Pane == notes);
+				notes.Settings.AllowFloating = DefaultableBoolean.False;
+				notes.Settings.AllowClose = DefaultableBoolean.False;
+				host.Manager.ShowPinButton = false;
+				items = Menu(left.Container, Center(tab.Rect));
+				Assert.Equal("Hide-,Floating-", Show(items));
+				host.Manager.ShowPinButton = true;
+
+				Dock(host, DockedLocation.DockedBottom, ChildPaneStyle.HorizontalSplit, "Log");
+				Click(CaptionMenu(Pane(host, "Log")), "Auto Hide");
+				Assert.True(Pane(host, "Log").IsUnpinned);
+				Control tabArea = host.Form.Controls.OfType<UnpinnedTabArea>().First(a => a.Dock == DockStyle.Bottom);
+				items = Menu(tabArea, new Point(2, 2));
+				Assert.Equal("Log", Show(items));
+				Click(items, "Log");
+				Assert.Same(Pane(host, "Log"), host.Manager.FlyoutPane);
+				host.Manager.FlyIn();
+
+				host.Manager.UseDefaultContextMenus = false;
+				Assert.Null(left.Container.ContextMenu);
+				Assert.Null(tabArea.ContextMenu);
+			}
+		}
+
+		[Fact]
+		public void MdiHostShowsAPaneAsMdiChildAndBack()
+		{
+			using (Host host = new Host())
+			{
+				host.Form.IsMdiContainer = true;
+				DockAreaPane left = Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.TabGroup, "Tree", "Notes");
+				DockableControlPane notes = Pane(host, "Notes");
+				Assert.Equal("Dockable*,Hide,Floating,Auto Hide", Show(CaptionMenu(Pane(host, "Tree"))));
+
+				notes.IsMdiChild = true;
+				Application.DoEvents();
+				MdiChildFormBase child = notes.Container.Parent as MdiChildFormBase;
+				Assert.NotNull(child);
+				Assert.Same(host.Form, child.MdiParent);
+				Assert.Same(notes, child.Pane);
+				Assert.True(child.Visible);
+				Assert.Same(notes.Container, notes.Control.Parent);
+
+				MenuItem[] items = Menu(child, Point.Empty);
+				Assert.Equal("Hide,Floating,Dockable", Show(items));
+				Click(items, "Dockable");
+				Assert.False(notes.IsMdiChild);
+				Assert.Same(left.Container, notes.Container.Parent);
+				Assert.True(child.IsDisposed);
+			}
+		}
+	}
+}
