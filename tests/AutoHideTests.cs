@@ -215,12 +215,18 @@ namespace Tests
 				Assert.False(Flyout(host).Visible);
 
 				cancel = false;
+				int steps = 0;
+				Flyout(host).SizeChanged += (s, e) => steps++;
 				a.Flyout(false, true);
 				Assert.Same(a, m.FlyoutPane);
+				Assert.True(steps > 2, "the flyout slides out");
 				Hover(left, b);
 				Assert.Same(b, m.FlyoutPane);
+				m.AnimationEnabled = false;
+				steps = 0;
+				m.FlyIn(true);
 				m.FlyIn();
-				m.FlyIn();
+				Assert.True(steps > 2, "FlyIn(true) slides whatever AnimationEnabled says");
 				Assert.Null(m.FlyoutPane);
 				Assert.Equal(new[] { "BeforeShow a", "BeforeShow a", "BeforeShow b", "AfterHide a", "AfterHide b" }, log);
 
@@ -294,6 +300,36 @@ namespace Tests
 
 				m.CompressUnpinnedTabs = false;
 				Assert.Equal(full, Tab(left, b).Rect.Height);
+			}
+		}
+
+		[Fact]
+		public void TabAreasDrawTheirAppearanceAndBorderAndHideWhenAsked()
+		{
+			using (Host host = NewHost())
+			{
+				UltraDockManager m = host.Manager;
+				Pane(host, "a").Unpin();
+				m.FlyIn();
+				UnpinnedTabArea left = Area(host, DockStyle.Left);
+				int width = left.Width;
+				m.UnpinnedTabAreaAppearance.BackColor = Color.Red;
+				m.BorderStyleUnpinnedTabArea = UIElementBorderStyle.Solid;
+				Assert.Equal(width + 4, left.Width);
+
+				using (Bitmap bmp = new Bitmap(left.Width, left.Height))
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					left.Refresh();
+					g.CopyFromScreen(left.PointToScreen(Point.Empty), Point.Empty, bmp.Size);
+					Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(left.Width / 2, left.Height - 10).ToArgb());
+					Assert.Equal(SystemColors.ControlDark.ToArgb(), bmp.GetPixel(0, left.Height / 2).ToArgb());
+				}
+
+				m.ShowUnpinnedTabAreas = DefaultableBoolean.False;
+				Assert.False(left.Visible);
+				m.ShowUnpinnedTabAreas = DefaultableBoolean.Default;
+				Assert.True(left.Visible);
 			}
 		}
 

@@ -162,6 +162,7 @@ namespace Tests
 		{
 			using (Host host = new Host())
 			{
+				host.Form.Controls.Add(new Panel { Dock = DockStyle.Fill });
 				Dock(host, DockedLocation.DockedRight, ChildPaneStyle.TabGroup, "Tree");
 				DockableControlPane tree = Pane(host, "Tree");
 				tree.Float();
@@ -170,12 +171,13 @@ namespace Tests
 
 				// a window manager places a window shown again (with an active host): it must come back where it was
 				host.Form.Activate();
-				Pump(300);
+				for (int i = 0; i < 100 && Form.ActiveForm != host.Form; i++)
+					Pump(10);
 				host.Manager.ShowFloatingWindows = false;
 				Assert.False(window.Visible);
 				Pump(100);
 				host.Manager.ShowFloatingWindows = true;
-				Pump(300);
+				Pump(500);
 				Assert.True(window.Visible);
 				Assert.Equal(new Point(300, 200), window.Location);
 
