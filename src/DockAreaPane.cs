@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinDock
@@ -18,7 +19,6 @@ namespace Infragistics.Win.UltraWinDock
 		private Point floatingLocation;
 		private Size unfilledSize;
 
-		[NonSerialized]
 		private WindowDockingArea container;
 
 		#endregion // Member Variables
@@ -41,6 +41,39 @@ namespace Infragistics.Win.UltraWinDock
 				throw new InvalidEnumArgumentException( "location", (int)location, typeof( DockedLocation ) );
 
 			this.dockedLocation = location;
+		}
+
+		/// <summary>
+		/// Restores a dock area written by <see cref="GetObjectData"/>.
+		/// </summary>
+		protected DockAreaPane( SerializationInfo info, StreamingContext context ) : base( info, context )
+		{
+			foreach ( SerializationEntry entry in info )
+			{
+				switch ( entry.Name )
+				{
+					case "DockedLocation":
+						this.dockedLocation = Get( entry, this.dockedLocation );
+						break;
+					case "FloatingLocation":
+						this.floatingLocation = Get( entry, this.floatingLocation );
+						break;
+					case "UnfilledSize":
+						this.unfilledSize = Get( entry, this.unfilledSize );
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the area's values that differ from their defaults.
+		/// </summary>
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+			Put( info, "DockedLocation", this.dockedLocation, DockedLocation.DockedLeft );
+			Put( info, "FloatingLocation", this.floatingLocation, Point.Empty );
+			Put( info, "UnfilledSize", this.unfilledSize, Size.Empty );
 		}
 
 		#endregion // Constructors
@@ -201,7 +234,8 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		/// <summary>
-		/// Called by the manager once its layout is deserialized.
+		/// Called by the manager once its layout is deserialized: the panes of the area get their
+		/// parents and settings handlers back.
 		/// </summary>
 		public void DeserializationCallback( object sender )
 		{

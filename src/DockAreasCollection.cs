@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinDock
@@ -9,16 +10,13 @@ namespace Infragistics.Win.UltraWinDock
 	/// build its controls and removing one destroys them.
 	/// </summary>
 	[Serializable]
-	public class DockAreasCollection : ICollection
+	public class DockAreasCollection : ICollection, ISerializable
 	{
 		#region Member Variables
 
 		private ArrayList list = new ArrayList();
 
-		[NonSerialized]
 		private UltraDockManager manager;
-
-		[NonSerialized]
 		private bool disposed;
 
 		#endregion // Member Variables
@@ -28,10 +26,36 @@ namespace Infragistics.Win.UltraWinDock
 		/// <summary>
 		/// Occurs when a dock area is added or removed.
 		/// </summary>
-		[field: NonSerialized]
 		public event SubObjectPropChangeEventHandler SubObjectPropChanged;
 
 		#endregion // Events
+
+		#region Constructors and Serialization
+
+		/// <summary>
+		/// Creates an empty collection.
+		/// </summary>
+		public DockAreasCollection()
+		{
+		}
+
+		/// <summary>
+		/// Restores the dock areas written by <see cref="GetObjectData"/>.
+		/// </summary>
+		protected DockAreasCollection( SerializationInfo info, StreamingContext context )
+		{
+			DockablePanesCollection.ReadItems( info, this.list );
+		}
+
+		/// <summary>
+		/// Writes the dock areas.
+		/// </summary>
+		public virtual void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			DockablePanesCollection.WriteItems( info, this.list );
+		}
+
+		#endregion // Constructors and Serialization
 
 		#region Properties
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Infragistics.Win;
 
@@ -13,14 +14,13 @@ namespace Infragistics.Win.UltraWinDock
 	{
 		#region Member Variables
 
-		[NonSerialized]
 		private Control control;
-
-		[NonSerialized]
 		private DockableWindow container;
-
 		private bool unpinned;
 		private bool isMdiChild;
+
+		// the name of the control of a loaded pane, looked up on the host when bound
+		private string controlName;
 
 		#endregion // Member Variables
 
@@ -48,6 +48,40 @@ namespace Infragistics.Win.UltraWinDock
 			this.Key = key;
 			this.Text = text;
 			this.control = control;
+		}
+
+		/// <summary>
+		/// Restores a pane written by <see cref="GetObjectData"/>; its control is found by name
+		/// when a manager binds it.
+		/// </summary>
+		protected DockableControlPane( SerializationInfo info, StreamingContext context ) : base( info, context )
+		{
+			foreach ( SerializationEntry entry in info )
+			{
+				switch ( entry.Name )
+				{
+					case "ControlName":
+						this.controlName = Get( entry, this.controlName );
+						break;
+					case "Unpinned":
+						this.unpinned = Get( entry, this.unpinned );
+						break;
+					case "IsMdiChild":
+						this.isMdiChild = Get( entry, this.isMdiChild );
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the pane's values that differ from their defaults and the name of its control.
+		/// </summary>
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+			Put( info, "ControlName", this.control != null ? this.control.Name : this.controlName, null );
+			Put( info, "Unpinned", this.unpinned, false );
+			Put( info, "IsMdiChild", this.isMdiChild, false );
 		}
 
 		#endregion // Constructors
@@ -159,6 +193,23 @@ namespace Infragistics.Win.UltraWinDock
 		#endregion // Properties
 
 		#region Methods
+
+		/// <summary>
+		/// Binds the pane to a manager; a loaded pane finds its control on the manager's host by
+		/// name and its remembered groups by id.
+		/// </summary>
+		public override void InitControl( UltraDockManager manager )
+		{
+			base.InitControl( manager );
+
+			if ( manager == null )
+				return;
+
+			if ( this.control == null && !string.IsNullOrEmpty( this.controlName ) )
+				this.control = manager.GetControlFromName( this.controlName, false );
+
+			this.ResolveParents( manager.DockAreas );
+		}
 
 		/// <summary>
 		/// Remembers the new group as the docked or floating parent.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Infragistics.Shared;
 
@@ -11,16 +12,13 @@ namespace Infragistics.Win.UltraWinDock
 	/// the trigger.
 	/// </summary>
 	[Serializable]
-	public class DockableControlPanesCollection : ICollection
+	public class DockableControlPanesCollection : ICollection, ISerializable
 	{
 		#region Member Variables
 
 		private ArrayList list = new ArrayList();
 
-		[NonSerialized]
 		private UltraDockManager manager;
-
-		[NonSerialized]
 		private bool disposed;
 
 		#endregion // Member Variables
@@ -30,10 +28,36 @@ namespace Infragistics.Win.UltraWinDock
 		/// <summary>
 		/// Occurs when the collection or one of its panes changes.
 		/// </summary>
-		[field: NonSerialized]
 		public event SubObjectPropChangeEventHandler SubObjectPropChanged;
 
 		#endregion // Events
+
+		#region Constructors and Serialization
+
+		/// <summary>
+		/// Creates an empty collection.
+		/// </summary>
+		public DockableControlPanesCollection()
+		{
+		}
+
+		/// <summary>
+		/// Restores the panes written by <see cref="GetObjectData"/>.
+		/// </summary>
+		protected DockableControlPanesCollection( SerializationInfo info, StreamingContext context )
+		{
+			DockablePanesCollection.ReadItems( info, this.list );
+		}
+
+		/// <summary>
+		/// Writes the panes.
+		/// </summary>
+		public virtual void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			DockablePanesCollection.WriteItems( info, this.list );
+		}
+
+		#endregion // Constructors and Serialization
 
 		#region Properties
 

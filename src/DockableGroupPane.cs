@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.Serialization;
+using Infragistics.Shared.Serialization;
 using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinDock
@@ -16,10 +18,7 @@ namespace Infragistics.Win.UltraWinDock
 		private ChildPaneStyle childPaneStyle = ChildPaneStyle.HorizontalSplit;
 		private DockablePaneBase selectedTabPane;
 
-		[NonSerialized]
 		private TabManagerBase tabInfo;
-
-		[NonSerialized]
 		private bool disposed;
 
 		#endregion // Member Variables
@@ -39,6 +38,44 @@ namespace Infragistics.Win.UltraWinDock
 		public DockableGroupPane( ChildPaneStyle childPaneStyle )
 		{
 			this.ChildPaneStyle = childPaneStyle;
+		}
+
+		/// <summary>
+		/// Restores a group written by <see cref="GetObjectData"/>.
+		/// </summary>
+		protected DockableGroupPane( SerializationInfo info, StreamingContext context ) : base( info, context )
+		{
+			foreach ( SerializationEntry entry in info )
+			{
+				switch ( entry.Name )
+				{
+					case "Panes":
+						this.panes = Get( entry, this.panes );
+						break;
+					case "ChildPaneStyle":
+						this.childPaneStyle = Get( entry, this.childPaneStyle );
+						break;
+					case "SelectedTabPane":
+						this.selectedTabPane = Get( entry, this.selectedTabPane );
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the group's values that differ from their defaults, its panes among them.
+		/// </summary>
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+
+			if ( this.HasChildPanes() )
+				Utils.SerializeProperty( info, "Panes", this.panes );
+
+			Put( info, "ChildPaneStyle", this.childPaneStyle, ChildPaneStyle.HorizontalSplit );
+
+			if ( this.selectedTabPane != null && this.selectedTabPane.Parent == this )
+				Utils.SerializeProperty( info, "SelectedTabPane", this.selectedTabPane );
 		}
 
 		#endregion // Constructors
@@ -411,14 +448,18 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		/// <summary>
-		/// Hooks the settings of the group and its panes again (after deserialization).
+		/// Makes the group the parent of its panes again and hooks the settings of the group and
+		/// its panes (after deserialization).
 		/// </summary>
 		internal void RestoreHandlers()
 		{
 			this.HookSettings();
+			this.Panes.Owner = this;
 
 			foreach ( DockablePaneBase pane in this.Panes )
 			{
+				pane.SetParent( this );
+
 				if ( pane is DockableGroupPane )
 					( (DockableGroupPane)pane ).RestoreHandlers();
 				else

@@ -2,8 +2,10 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabs;
 
@@ -14,7 +16,7 @@ namespace Infragistics.Win.UltraWinDock
 	/// panes (<see cref="DockableGroupPane"/>, <see cref="DockAreaPane"/>).
 	/// </summary>
 	[Serializable]
-	public abstract class DockablePaneBase : ITabItem
+	public abstract class DockablePaneBase : ITabItem, ISerializable
 	{
 		#region PanePropIds
 
@@ -63,13 +65,8 @@ namespace Infragistics.Win.UltraWinDock
 		private int parentDockedIndex;
 		private int parentFloatingIndex;
 
-		[NonSerialized]
 		private UltraDockManager manager;
-
-		[NonSerialized]
 		private bool initialized;
-
-		[NonSerialized]
 		private bool isBeingRepositioned;
 
 		#endregion // Member Variables
@@ -79,10 +76,144 @@ namespace Infragistics.Win.UltraWinDock
 		/// <summary>
 		/// Occurs when a property of the pane changes.
 		/// </summary>
-		[field: NonSerialized]
 		public event SubObjectPropChangeEventHandler SubObjectPropChanged;
 
 		#endregion // Events
+
+		#region Constructors and Serialization
+
+		/// <summary>
+		/// Creates a pane with a new id.
+		/// </summary>
+		protected DockablePaneBase()
+		{
+		}
+
+		/// <summary>
+		/// Restores a pane written by <see cref="GetObjectData"/>; the links between panes come
+		/// back in <see cref="DockAreaPane.DeserializationCallback"/> and when the manager binds
+		/// the pane (<see cref="InitControl"/>).
+		/// </summary>
+		protected DockablePaneBase( SerializationInfo info, StreamingContext context )
+		{
+			foreach ( SerializationEntry entry in info )
+			{
+				switch ( entry.Name )
+				{
+					case "Id":
+						this.internalId = Get( entry, this.internalId );
+						break;
+					case "Key":
+						this.key = Get( entry, this.key );
+						break;
+					case "Text":
+						this.text = Get( entry, this.text );
+						break;
+					case "TextTab":
+						this.textTab = Get( entry, this.textTab );
+						break;
+					case "Settings":
+						this.settings = Get( entry, this.settings );
+						break;
+					case "Size":
+						this.size = Get( entry, this.size );
+						break;
+					case "Closed":
+						this.closed = Get( entry, this.closed );
+						break;
+					case "Maximized":
+						this.maximized = Get( entry, this.maximized );
+						break;
+					case "Minimized":
+						this.minimized = Get( entry, this.minimized );
+						break;
+					case "AutomaticallyGenerated":
+						this.automaticallyGenerated = Get( entry, this.automaticallyGenerated );
+						break;
+					case "ParentDockedId":
+						this.parentDockedId = Get( entry, this.parentDockedId );
+						break;
+					case "ParentDockedIndex":
+						this.parentDockedIndex = Get( entry, this.parentDockedIndex );
+						break;
+					case "ParentFloatingId":
+						this.parentFloatingId = Get( entry, this.parentFloatingId );
+						break;
+					case "ParentFloatingIndex":
+						this.parentFloatingIndex = Get( entry, this.parentFloatingIndex );
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the pane's id and each value that differs from its default.
+		/// </summary>
+		public virtual void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			Utils.SerializeProperty( info, "Id", this.internalId );
+			Put( info, "Key", this.key, null );
+			Put( info, "Text", this.text, null );
+			Put( info, "TextTab", this.textTab, null );
+
+			if ( this.settings != null && this.settings.ShouldSerialize() )
+				Utils.SerializeProperty( info, "Settings", this.settings );
+
+			Put( info, "Size", this.size, DefaultSize );
+			Put( info, "Closed", this.closed, false );
+			Put( info, "Maximized", this.maximized, false );
+			Put( info, "Minimized", this.minimized, false );
+			Put( info, "AutomaticallyGenerated", this.automaticallyGenerated, false );
+			Put( info, "ParentDockedId", this.parentDockedId, Guid.Empty );
+			Put( info, "ParentDockedIndex", this.parentDockedIndex, 0 );
+			Put( info, "ParentFloatingId", this.parentFloatingId, Guid.Empty );
+			Put( info, "ParentFloatingIndex", this.parentFloatingIndex, 0 );
+		}
+
+		/// <summary>
+		/// Writes the value unless it equals its default.
+		/// </summary>
+		internal static void Put( SerializationInfo info, string name, object value, object defaultValue )
+		{
+			if ( !object.Equals( value, defaultValue ) )
+				Utils.SerializeProperty( info, name, value );
+		}
+
+		/// <summary>
+		/// The value of the entry as a T (whatever form the formatter gave it back in), else current.
+		/// </summary>
+		internal static T Get<T>( SerializationEntry entry, T current )
+		{
+			return (T)Utils.DeserializeProperty( entry, typeof( T ), current );
+		}
+
+		/// <summary>
+		/// Finds the remembered docked and floating groups by their ids in the dock areas.
+		/// </summary>
+		internal void ResolveParents( DockAreasCollection areas )
+		{
+			if ( this.parentDocked == null )
+				this.parentDocked = FindGroup( areas, this.parentDockedId );
+
+			if ( this.parentFloating == null )
+				this.parentFloating = FindGroup( areas, this.parentFloatingId );
+		}
+
+		private static DockableGroupPane FindGroup( IEnumerable panes, Guid id )
+		{
+			foreach ( DockablePaneBase pane in panes )
+			{
+				DockableGroupPane group = pane as DockableGroupPane;
+				DockableGroupPane found = group == null || group.InternalId == id ? group : FindGroup( group.Panes, id );
+
+				if ( found != null )
+					return found;
+			}
+
+			return null;
+		}
+
+		#endregion // Constructors and Serialization
 
 		#region Identity and Text
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
+using Infragistics.Shared.Serialization;
 
 namespace Infragistics.Win.UltraWinDock
 {
@@ -9,7 +11,7 @@ namespace Infragistics.Win.UltraWinDock
 	/// controls.
 	/// </summary>
 	[Serializable]
-	public class DockablePanesCollection : ICollection
+	public class DockablePanesCollection : ICollection, ISerializable
 	{
 		#region Member Variables
 
@@ -28,6 +30,44 @@ namespace Infragistics.Win.UltraWinDock
 			this.owner = owner;
 		}
 
+		/// <summary>
+		/// Restores the panes written by <see cref="GetObjectData"/>; the group sets itself as
+		/// the owner in <see cref="DockableGroupPane.RestoreHandlers"/>.
+		/// </summary>
+		protected DockablePanesCollection( SerializationInfo info, StreamingContext context )
+		{
+			ReadItems( info, this.list );
+		}
+
+		/// <summary>
+		/// Writes the panes.
+		/// </summary>
+		public virtual void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			WriteItems( info, this.list );
+		}
+
+		/// <summary>
+		/// Writes the items as Item0, Item1...
+		/// </summary>
+		internal static void WriteItems( SerializationInfo info, ArrayList items )
+		{
+			for ( int i = 0; i < items.Count; i++ )
+				Utils.SerializeProperty( info, "Item" + i, items[ i ] );
+		}
+
+		/// <summary>
+		/// Reads the items written by <see cref="WriteItems"/>, in their order.
+		/// </summary>
+		internal static void ReadItems( SerializationInfo info, ArrayList items )
+		{
+			foreach ( SerializationEntry entry in info )
+			{
+				if ( entry.Name.StartsWith( "Item" ) )
+					items.Add( entry.Value );
+			}
+		}
+
 		#endregion // Constructor
 
 		#region Properties
@@ -38,6 +78,7 @@ namespace Infragistics.Win.UltraWinDock
 		public DockableGroupPane Owner
 		{
 			get { return this.owner; }
+			internal set { this.owner = value; }
 		}
 
 		/// <summary>

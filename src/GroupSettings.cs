@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 
 namespace Infragistics.Win.UltraWinDock
 {
@@ -16,6 +17,13 @@ namespace Infragistics.Win.UltraWinDock
 		/// Creates settings that all take their value from elsewhere.
 		/// </summary>
 		public GroupSettings()
+		{
+		}
+
+		/// <summary>
+		/// Restores settings written by <see cref="PaneSettings.GetObjectData"/>.
+		/// </summary>
+		protected GroupSettings( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
 		}
 	}

@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabs;
 
@@ -13,7 +15,7 @@ namespace Infragistics.Win.UltraWinDock
 	/// </summary>
 	[Serializable]
 	[TypeConverter( typeof( ExpandableObjectConverter ) )]
-	public class PaneSettings
+	public class PaneSettings : ISerializable, IDeserializationCallback
 	{
 		#region SettingId
 
@@ -46,13 +48,8 @@ namespace Infragistics.Win.UltraWinDock
 		private bool forceSerialization;
 
 		// the settings a resolved instance merges, nearest first
-		[NonSerialized]
 		private PaneSettings[] chain;
-
-		[NonSerialized]
 		private UltraDockManager manager;
-
-		[NonSerialized]
 		private bool disposed;
 
 		#endregion // Member Variables
@@ -62,7 +59,6 @@ namespace Infragistics.Win.UltraWinDock
 		/// <summary>
 		/// Occurs when a setting changes.
 		/// </summary>
-		[field: NonSerialized]
 		public event SubObjectPropChangeEventHandler SubObjectPropChanged;
 
 		#endregion // Events
@@ -89,6 +85,45 @@ namespace Infragistics.Win.UltraWinDock
 			this.allowMinimize = Resolve( chain, SettingId.AllowMinimize, true );
 			this.allowPin = Resolve( chain, SettingId.AllowPin, true );
 			this.showCaption = Resolve( chain, SettingId.ShowCaption, showCaption );
+		}
+
+		/// <summary>
+		/// Restores settings written by <see cref="GetObjectData"/>.
+		/// </summary>
+		protected PaneSettings( SerializationInfo info, StreamingContext context )
+		{
+			foreach ( SerializationEntry entry in info )
+			{
+				if ( entry.Name == "TabAppearance" )
+					this.tabAppearanceHolder = DockablePaneBase.Get( entry, this.tabAppearanceHolder );
+				else if ( entry.Name == "ForceSerialization" )
+					this.forceSerialization = DockablePaneBase.Get( entry, false );
+				else if ( Enum.IsDefined( typeof( SettingId ), entry.Name ) )
+				{
+					SettingId id = (SettingId)Enum.Parse( typeof( SettingId ), entry.Name );
+					this.Get( id ) = DockablePaneBase.Get( entry, DefaultableBoolean.Default );
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the settings that differ from their defaults.
+		/// </summary>
+		public virtual void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			for ( SettingId id = SettingId.AllowClose; id <= SettingId.ShowCaption; id++ )
+				DockablePaneBase.Put( info, id.ToString(), this.Get( id ), DefaultableBoolean.Default );
+
+			if ( this.tabAppearanceHolder != null && this.tabAppearanceHolder.ShouldSerialize() )
+				Utils.SerializeProperty( info, "TabAppearance", this.tabAppearanceHolder );
+
+			DockablePaneBase.Put( info, "ForceSerialization", this.forceSerialization, false );
+		}
+
+		void IDeserializationCallback.OnDeserialization( object sender )
+		{
+			if ( this.tabAppearanceHolder != null )
+				this.tabAppearanceHolder.SubObjectPropChanged += this.OnTabAppearanceChanged;
 		}
 
 		#endregion // Constructors
@@ -311,16 +346,16 @@ namespace Infragistics.Win.UltraWinDock
 			return defaultValue ? DefaultableBoolean.True : DefaultableBoolean.False;
 		}
 
-		private DefaultableBoolean Get( SettingId id )
+		private ref DefaultableBoolean Get( SettingId id )
 		{
 			switch ( id )
 			{
-				case SettingId.AllowClose: return this.allowClose;
-				case SettingId.AllowFloating: return this.allowFloating;
-				case SettingId.AllowMaximize: return this.allowMaximize;
-				case SettingId.AllowMinimize: return this.allowMinimize;
-				case SettingId.AllowPin: return this.allowPin;
-				default: return this.showCaption;
+				case SettingId.AllowClose: return ref this.allowClose;
+				case SettingId.AllowFloating: return ref this.allowFloating;
+				case SettingId.AllowMaximize: return ref this.allowMaximize;
+				case SettingId.AllowMinimize: return ref this.allowMinimize;
+				case SettingId.AllowPin: return ref this.allowPin;
+				default: return ref this.showCaption;
 			}
 		}
 

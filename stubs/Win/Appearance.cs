@@ -2,13 +2,17 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.Serialization;
+using Infragistics.Shared.Serialization;
 
 namespace Infragistics.Win
 {
 	/// <summary>An appearance with settable values; each change raises SubObjectPropChanged with the property's flag as id.</summary>
 	[Serializable]
-	public class Appearance : AppearanceBase
+	public class Appearance : AppearanceBase, ISerializable
 	{
+		private static readonly string[] ColorNames = { "BackColor", "BackColor2", "ForeColor", "BorderColor", "BorderColor3DBase" };
+
 		private string key;
 		private Color backColor = Color.Empty;
 		private Color backColor2 = Color.Empty;
@@ -24,6 +28,50 @@ namespace Infragistics.Win
 		public Appearance(string key)
 		{
 			this.key = key;
+		}
+
+		/// <summary>Restores an appearance written by <see cref="GetObjectData"/>.</summary>
+		protected Appearance(SerializationInfo info, StreamingContext context)
+		{
+			foreach (SerializationEntry entry in info)
+			{
+				if (entry.Name == "Key")
+					this.key = (string)Utils.DeserializeProperty(entry, typeof(string), null);
+				else if (entry.Name == "ImageIndex")
+					this.image = Utils.DeserializeProperty(entry, typeof(int), null);
+				else if (entry.Name == "Image")
+					this.image = entry.Value;
+				else if (Array.IndexOf(ColorNames, entry.Name) >= 0)
+					this.ColorOf(entry.Name) = (Color)Utils.DeserializeProperty(entry, typeof(Color), Color.Empty);
+			}
+		}
+
+		/// <summary>Writes the key and the values that are set.</summary>
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			if (this.key != null)
+				Utils.SerializeProperty(info, "Key", this.key);
+
+			foreach (string name in ColorNames)
+			{
+				if (!this.ColorOf(name).IsEmpty)
+					Utils.SerializeProperty(info, name, this.ColorOf(name));
+			}
+
+			if (this.image != null)
+				Utils.SerializeProperty(info, this.image is int ? "ImageIndex" : "Image", this.image);
+		}
+
+		private ref Color ColorOf(string name)
+		{
+			switch (name)
+			{
+				case "BackColor": return ref this.backColor;
+				case "BackColor2": return ref this.backColor2;
+				case "ForeColor": return ref this.foreColor;
+				case "BorderColor": return ref this.borderColor;
+				default: return ref this.borderColor3DBase;
+			}
 		}
 
 		/// <summary>The key under which an appearances collection finds this appearance.</summary>

@@ -7,16 +7,33 @@ namespace Infragistics.Win
 {
 	/// <summary>Holds the appearance of one property (created when first read) and forwards its changes unchanged.</summary>
 	[Serializable]
-	public class AppearanceHolder : IDeserializationCallback
+	public class AppearanceHolder : ISerializable, IDeserializationCallback
 	{
 		private AppearanceBase appearance;
-
-		[NonSerialized]
 		private AppearancesCollection collection;
 
 		/// <summary>Raised when a property of the held appearance changes.</summary>
-		[field: NonSerialized]
 		public event SubObjectPropChangeEventHandler SubObjectPropChanged;
+
+		/// <summary>Creates a holder without an appearance.</summary>
+		public AppearanceHolder() { }
+
+		/// <summary>Restores a holder written by <see cref="GetObjectData"/>; the appearance is hooked once deserialized.</summary>
+		protected AppearanceHolder(SerializationInfo info, StreamingContext context)
+		{
+			foreach (SerializationEntry entry in info)
+			{
+				if (entry.Name == "Appearance")
+					this.appearance = entry.Value as AppearanceBase;
+			}
+		}
+
+		/// <summary>Writes the held appearance.</summary>
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			if (this.appearance != null)
+				info.AddValue("Appearance", this.appearance);
+		}
 
 		/// <summary>The appearances collection of the owning component.</summary>
 		public AppearancesCollection Collection

@@ -1,20 +1,17 @@
 // Stand-in for the maker's Infragistics.Win AppearancesCollection: a small working replacement (called members only).
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 using Infragistics.Shared;
 
 namespace Infragistics.Win
 {
 	/// <summary>Named appearances; their changes are reported with this collection as Source and the change as Trigger.</summary>
 	[Serializable]
-	public class AppearancesCollection : IEnumerable, IDisposable, System.Runtime.Serialization.IDeserializationCallback
+	public class AppearancesCollection : IEnumerable, IDisposable, ISerializable, IDeserializationCallback
 	{
 		private readonly ArrayList list = new ArrayList();
-
-		[NonSerialized]
 		private object owner;
-
-		[NonSerialized]
 		private bool disposed;
 
 		/// <summary>Creates an empty collection owned by <paramref name="owner"/>.</summary>
@@ -23,8 +20,17 @@ namespace Infragistics.Win
 			this.owner = owner;
 		}
 
+		/// <summary>Restores the appearances written by <see cref="GetObjectData"/>; they are hooked once deserialized.</summary>
+		protected AppearancesCollection(SerializationInfo info, StreamingContext context)
+		{
+			foreach (SerializationEntry entry in info)
+			{
+				if (entry.Name.StartsWith("Item"))
+					this.list.Add(entry.Value);
+			}
+		}
+
 		/// <summary>Raised when the collection or one of its appearances changes.</summary>
-		[field: NonSerialized]
 		public event SubObjectPropChangeEventHandler SubObjectPropChanged;
 
 		#region Properties
@@ -98,7 +104,14 @@ namespace Infragistics.Win
 			return this.list.GetEnumerator();
 		}
 
-		void System.Runtime.Serialization.IDeserializationCallback.OnDeserialization(object sender)
+		/// <summary>Writes the appearances as Item0, Item1...</summary>
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			for (int i = 0; i < this.list.Count; i++)
+				info.AddValue("Item" + i, this.list[i]);
+		}
+
+		void IDeserializationCallback.OnDeserialization(object sender)
 		{
 			foreach (Appearance appearance in this.list)
 			{
