@@ -287,7 +287,7 @@ namespace Infragistics.Win.UltraWinDock
 		#region Mouse
 
 		/// <summary>
-		/// Activates the pane.
+		/// Activates the pane; moving the mouse from here drags it.
 		/// </summary>
 		protected override bool OnMouseDown( MouseEventArgs e )
 		{
@@ -295,6 +295,20 @@ namespace Infragistics.Win.UltraWinDock
 				return false;
 
 			this.Pane.Activate();
+			DragManager.OnMouseDown( this, this.Pane, e );
+			return true;
+		}
+
+		/// <summary>Drags the pane.</summary>
+		protected override void OnMouseMove( MouseEventArgs e )
+		{
+			DragManager.OnMouseMove( this, this.Pane, e );
+		}
+
+		/// <summary>Drops a dragged pane.</summary>
+		protected override bool OnMouseUp( MouseEventArgs e )
+		{
+			DragManager.OnMouseUp( this, this.Pane, e );
 			return true;
 		}
 

@@ -233,6 +233,20 @@ namespace Infragistics.Win.UltraWinDock
 				return false;
 
 			SelectPane( this.Pane );
+			DragManager.OnMouseDown( this, this.Pane, e );
+			return true;
+		}
+
+		/// <summary>Drags the pane.</summary>
+		protected override void OnMouseMove( MouseEventArgs e )
+		{
+			DragManager.OnMouseMove( this, this.Pane, e );
+		}
+
+		/// <summary>Drops a dragged pane.</summary>
+		protected override bool OnMouseUp( MouseEventArgs e )
+		{
+			DragManager.OnMouseUp( this, this.Pane, e );
 			return true;
 		}
 

@@ -778,6 +778,9 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         private void Load(Stream stream, bool xml)
         {
+            if (null == stream)
+                throw new ArgumentNullException("stream");
+
             // Immediately close the Flyout Pane if it is open.
             if (null != this.AutoHideControl && null != this.AutoHideControl.FlyoutPane)
                 this.AutoHideControl.HideFlyoutPane(false);
