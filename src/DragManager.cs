@@ -48,6 +48,7 @@ namespace Infragistics.Win.UltraWinDock
 		private bool isDragging;
 		private bool isDragPending;
 		private Point startPoint;
+		private Point lastPoint;
 		private Rectangle startRect;
 		private DragWindow[] windows;
 
@@ -132,11 +133,14 @@ namespace Infragistics.Win.UltraWinDock
 					return;
 			}
 
+			drag.lastPoint = point;
 			drag.ShowDragWindow( drag.GetDropTarget( point ).Rect );
 		}
 
 		/// <summary>
-		/// The release: drops a dragged pane where the pointer is; a pending drag just ends.
+		/// The release: drops a dragged pane where the last move took the pointer (the release
+		/// itself may come with the position over the drag window) and activates it; a pending
+		/// drag just ends.
 		/// </summary>
 		internal static void OnMouseUp( UIElement element, DockablePaneBase pane, MouseEventArgs e )
 		{
@@ -151,12 +155,13 @@ namespace Infragistics.Win.UltraWinDock
 				return;
 			}
 
-			DropTarget target = drag.GetDropTarget( ToScreen( element, e ) );
+			DropTarget target = drag.GetDropTarget( drag.lastPoint );
 			UltraDockManager manager = drag.manager;
 
 			drag.Cancel();
 			Drop( manager, pane, target );
 			manager.AfterDragChange();
+			pane.Activate();
 		}
 
 		#endregion // Mouse
