@@ -265,17 +265,7 @@ namespace Infragistics.Win.UltraWinDock
 		/// </summary>
 		internal static DockedSide DockedLocationToDockedSide( DockedLocation location )
 		{
-			switch ( location )
-			{
-				case DockedLocation.DockedRight:
-					return DockedSide.Right;
-				case DockedLocation.DockedTop:
-					return DockedSide.Top;
-				case DockedLocation.DockedBottom:
-					return DockedSide.Bottom;
-				default:
-					return DockedSide.Left;
-			}
+			return UltraDockManager.DockStyleToDockedSide( DockedLocationToDockStyle( location ) );
 		}
 
 		/// <summary>

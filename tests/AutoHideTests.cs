@@ -9,6 +9,8 @@ using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinTabs;
 using Xunit;
 
+using static Tests.UI;
+
 namespace Tests
 {
 	public class AutoHideTests
@@ -37,11 +39,6 @@ namespace Tests
 			return boxes;
 		}
 
-		private static DockableControlPane Pane(Host host, string name)
-		{
-			return host.Manager.ControlPanes.Cast<DockableControlPane>().First(p => p.Text == name);
-		}
-
 		private static UnpinnedTabArea Area(Host host, DockStyle side)
 		{
 			return host.Form.Controls.OfType<UnpinnedTabArea>().Single(a => a.Dock == side);
@@ -60,11 +57,6 @@ namespace Tests
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(5);
 			}
-		}
-
-		private static IEnumerable<UIElement> All(UIElement e)
-		{
-			return new[] { e }.Concat(e.ChildElements.Cast<UIElement>().SelectMany(All));
 		}
 
 		private static UIElement Tab(UnpinnedTabArea area, DockablePaneBase pane)

@@ -8,6 +8,8 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinDock;
 using Xunit;
 
+using static Tests.UI;
+
 namespace Tests
 {
 	public class DockingTests
@@ -36,23 +38,6 @@ namespace Tests
 			TextBox[] boxes = names.Select(n => new TextBox { Name = n, Multiline = true }).ToArray();
 			host.Form.Controls.AddRange(boxes);
 			return boxes;
-		}
-
-		private static DockAreaPane Dock(Host host, DockedLocation location, ChildPaneStyle style, params string[] names)
-		{
-			DockAreaPane area = host.Manager.DockControls(Boxes(host, names), location, style);
-			Application.DoEvents();
-			return area;
-		}
-
-		private static DockableControlPane Pane(Host host, string name)
-		{
-			return host.Manager.ControlPanes.Cast<DockableControlPane>().First(p => p.Text == name);
-		}
-
-		private static IEnumerable<UIElement> All(UIElement e)
-		{
-			return new[] { e }.Concat(e.ChildElements.Cast<UIElement>().SelectMany(All));
 		}
 
 		/// <summary>The elements of the pane's dock area control, laid out as shown.</summary>

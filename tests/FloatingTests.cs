@@ -8,6 +8,8 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinDock;
 using Xunit;
 
+using static Tests.UI;
+
 namespace Tests
 {
 	public class FloatingTests
@@ -19,25 +21,6 @@ namespace Tests
 		{
 			for (DateTime end = DateTime.Now.AddMilliseconds(milliseconds); DateTime.Now < end; System.Threading.Thread.Sleep(10))
 				Application.DoEvents();
-		}
-
-		private static DockAreaPane Dock(Host host, DockedLocation location, ChildPaneStyle style, params string[] names)
-		{
-			TextBox[] boxes = names.Select(n => new TextBox { Name = n, Multiline = true }).ToArray();
-			host.Form.Controls.AddRange(boxes);
-			DockAreaPane area = host.Manager.DockControls(boxes, location, style);
-			Application.DoEvents();
-			return area;
-		}
-
-		private static DockableControlPane Pane(Host host, string name)
-		{
-			return host.Manager.ControlPanes.Cast<DockableControlPane>().First(p => p.Text == name);
-		}
-
-		private static IEnumerable<UIElement> All(UIElement e)
-		{
-			return new[] { e }.Concat(e.ChildElements.Cast<UIElement>().SelectMany(All));
 		}
 
 		/// <summary>The caption the control shows for the pane, laid out as drawn.</summary>

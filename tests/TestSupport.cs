@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Infragistics.Win;
 using Infragistics.Win.UltraWinDock;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -30,6 +32,34 @@ namespace Tests
 		{
 			this.Manager.Dispose();
 			this.Form.Dispose();
+		}
+	}
+}
+
+namespace Tests
+{
+	/// <summary>Helpers the test classes share.</summary>
+	internal static class UI
+	{
+		/// <summary>Docks new text boxes of those names on the host.</summary>
+		public static DockAreaPane Dock(Host host, DockedLocation location, ChildPaneStyle style, params string[] names)
+		{
+			TextBox[] boxes = names.Select(n => new TextBox { Name = n, Multiline = true }).ToArray();
+			host.Form.Controls.AddRange(boxes);
+			DockAreaPane area = host.Manager.DockControls(boxes, location, style);
+			Application.DoEvents();
+			return area;
+		}
+
+		public static DockableControlPane Pane(Host host, string name)
+		{
+			return host.Manager.ControlPanes.Cast<DockableControlPane>().First(p => p.Text == name);
+		}
+
+		/// <summary>The element and all its descendants.</summary>
+		public static IEnumerable<UIElement> All(UIElement e)
+		{
+			return new[] { e }.Concat(e.ChildElements.Cast<UIElement>().SelectMany(All));
 		}
 	}
 }
