@@ -1,8 +1,10 @@
 using System;
 using System.CodeDom;
+using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinDock.Design;
@@ -23,7 +25,8 @@ namespace Tests
 			UltraDockManager m = (UltraDockManager)host.CreateComponent(typeof(UltraDockManager), "ultraDockManager1");
 			try
 			{
-				m.HostControl = root;
+				// A new manager gets the root form as its host.
+				Assert.Same(root, m.HostControl);
 				TextBox tb1 = (TextBox)host.CreateComponent(typeof(TextBox), "textBox1");
 				TextBox tb2 = (TextBox)host.CreateComponent(typeof(TextBox), "textBox2");
 				root.Controls.AddRange(new Control[] { tb1, tb2 });
@@ -96,6 +99,59 @@ namespace Tests
 				m.Dispose();
 				root.Dispose();
 				surfaces.Dispose();
+			}
+		}
+
+		/// <summary>Runs what the designer writes for a form with a docked text box.</summary>
+		private class FormLoader : BasicDesignerLoader
+		{
+			public UltraDockManager Manager;
+			public TextBox TextBox1;
+
+			protected override void PerformLoad(IDesignerSerializationManager serializationManager)
+			{
+				Form form = (Form)this.LoaderHost.CreateComponent(typeof(Form), "Form1");
+				TextBox textBox1 = this.TextBox1 = (TextBox)this.LoaderHost.CreateComponent(typeof(TextBox), "textBox1");
+				this.Manager = (UltraDockManager)this.LoaderHost.CreateComponent(typeof(UltraDockManager), "ultraDockManager1");
+				DockAreaPane dockAreaPane1 = new DockAreaPane(DockedLocation.DockedLeft);
+				DockableControlPane dockableControlPane1 = new DockableControlPane();
+				((ISupportInitialize)this.Manager).BeginInit();
+				dockableControlPane1.Control = textBox1;
+				dockAreaPane1.Panes.Add(dockableControlPane1);
+				this.Manager.DockAreas.Add(dockAreaPane1);
+				this.Manager.HostControl = form;
+				((ISupportInitialize)this.Manager).EndInit();
+				form.Controls.Add(textBox1);
+			}
+
+			protected override void PerformFlush(IDesignerSerializationManager serializationManager)
+			{
+			}
+		}
+
+		[Fact]
+		public void ReopenedFormOnDesignSurface()
+		{
+			DesignSurface surface = new DesignSurface();
+			FormLoader loader = new FormLoader();
+			surface.BeginLoad(loader);
+			Assert.Empty(surface.LoadErrors);
+			Form root = (Form)((IDesignerHost)surface.GetService(typeof(IDesignerHost))).RootComponent;
+			try
+			{
+				// The designer initializes the manager once the host has loaded.
+				DockableControlPane pane = loader.Manager.ControlPanes[0];
+				Assert.Same(loader.TextBox1, pane.Control);
+				Assert.IsType<WindowDockingArea>(pane.DockAreaPane.Container);
+				Assert.Same(root, pane.DockAreaPane.Container.Parent);
+				Assert.Equal(4, root.Controls.OfType<UnpinnedTabArea>().Count());
+				Assert.NotNull(pane.Container);
+			}
+			finally
+			{
+				loader.Manager.Dispose();
+				root.Dispose();
+				surface.Dispose();
 			}
 		}
 	}

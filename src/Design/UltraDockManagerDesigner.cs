@@ -1,12 +1,13 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinDock.Design
 {
 	/// <summary>
-	/// Designer of the <see cref="UltraDockManager"/>: tells it when its designer becomes active or
-	/// inactive and when the selection changes.
+	/// Designer of the <see cref="UltraDockManager"/>: gives a new manager its host, initializes a
+	/// loaded one once the host has loaded and tells it when its designer becomes active or inactive and when the selection changes.
 	/// </summary>
 	public class UltraDockManagerDesigner : ComponentDesigner
 	{
@@ -14,6 +15,7 @@ namespace Infragistics.Win.UltraWinDock.Design
 
 		private IDesignerEventService eventService;
 		private ISelectionService selectionService;
+		private IDesignerHost host;
 
 		#endregion Member Variables
 
@@ -29,12 +31,23 @@ namespace Infragistics.Win.UltraWinDock.Design
 		#region Base Class Overrides
 
 		/// <summary>
-		/// Hooks the designer event service and the selection service.
+		/// Hooks the designer host, the designer event service and the selection service; a new manager gets the root component as its host.
 		/// </summary>
 		/// <param name="component">The dock manager.</param>
 		public override void Initialize( IComponent component )
 		{
 			base.Initialize( component );
+
+			// A loading host runs the form's code (BeginInit, the panes, HostControl, EndInit), and
+			// EndInit leaves the initialization to the designer. A new manager gets the root as its
+			// host, as the designer's code then writes HostControl = this, and the setter initializes.
+			this.host = this.GetService( typeof( IDesignerHost ) ) as IDesignerHost;
+			if ( null != this.host && this.host.Loading )
+				this.host.LoadComplete += new EventHandler( this.OnLoadComplete );
+			else if ( null != this.host && this.host.RootComponent is ContainerControl )
+				this.Manager.HostControl = (ContainerControl)this.host.RootComponent;
+			else
+				this.Manager.InitializeComponent();
 
 			// The IDE raises the active designer change here (Mono's designer host never raises Deactivated).
 			this.eventService = this.GetService( typeof( IDesignerEventService ) ) as IDesignerEventService;
@@ -60,8 +73,12 @@ namespace Infragistics.Win.UltraWinDock.Design
 				if ( null != this.selectionService )
 					this.selectionService.SelectionChanged -= new EventHandler( this.OnSelectionChanged );
 
+				if ( null != this.host )
+					this.host.LoadComplete -= new EventHandler( this.OnLoadComplete );
+
 				this.eventService = null;
 				this.selectionService = null;
+				this.host = null;
 			}
 
 			base.Dispose( disposing );
@@ -83,6 +100,12 @@ namespace Infragistics.Win.UltraWinDock.Design
 
 			if ( e.NewDesigner == host )
 				this.Manager.DesignerActivated();
+		}
+
+		private void OnLoadComplete( object sender, EventArgs e )
+		{
+			this.host.LoadComplete -= new EventHandler( this.OnLoadComplete );
+			this.Manager.InitializeComponent();
 		}
 
 		private void OnSelectionChanged( object sender, EventArgs e )
