@@ -29,7 +29,8 @@ namespace Tests
 				Assert.Same(root, m.HostControl);
 				TextBox tb1 = (TextBox)host.CreateComponent(typeof(TextBox), "textBox1");
 				TextBox tb2 = (TextBox)host.CreateComponent(typeof(TextBox), "textBox2");
-				root.Controls.AddRange(new Control[] { tb1, tb2 });
+				TextBox tb3 = (TextBox)host.CreateComponent(typeof(TextBox), "textBox3");
+				root.Controls.AddRange(new Control[] { tb1, tb2, tb3 });
 
 				// Docking makes the docking area and the window through the designer host.
 				DockAreaPane area1 = m.DockControls(new Control[] { tb1 }, DockedLocation.DockedLeft, ChildPaneStyle.VerticalSplit);
@@ -62,6 +63,13 @@ namespace Tests
 				surfaces.ActiveDesignSurface = surface;
 				Assert.True(floating.Visible);
 
+				// Deleting a docked control through the host removes its pane and its emptied area.
+				Control dockingArea3 = m.DockControls(new Control[] { tb3 }, DockedLocation.DockedBottom, ChildPaneStyle.VerticalSplit).Container;
+				host.DestroyComponent(tb3);
+				Assert.Null(m.PaneFromControl(tb3));
+				Assert.True(dockingArea3.IsDisposed);
+				Assert.Equal(3, m.DockAreas.Count);
+
 				// The manager's serializer writes the panes and the manager.
 				DesignerSerializationManager serialization = new DesignerSerializationManager(surface);
 				IDesignerSerializationManager sm = serialization;
@@ -84,6 +92,7 @@ namespace Tests
 				Assert.Contains("dockAreaPane1.Panes.Add(dockableControlPane1);", text);
 				Assert.Contains("this.ultraDockManager1.DockAreas.Add(dockAreaPane1);", text);
 				Assert.Contains("this.ultraDockManager1.HostControl = this;", text);
+				Assert.DoesNotContain("textBox3", text);
 
 				// Removing the pane destroys its window and its emptied docking area through the host.
 				m.ControlPanes.Remove(pane1);

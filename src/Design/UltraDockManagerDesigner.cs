@@ -7,7 +7,8 @@ namespace Infragistics.Win.UltraWinDock.Design
 {
 	/// <summary>
 	/// Designer of the <see cref="UltraDockManager"/>: gives a new manager its host, initializes a
-	/// loaded one once the host has loaded and tells it when its designer becomes active or inactive and when the selection changes.
+	/// loaded one once the host has loaded, removes the pane of a control removed through the host and
+	/// tells it when its designer becomes active or inactive and when the selection changes.
 	/// </summary>
 	public class UltraDockManagerDesigner : ComponentDesigner
 	{
@@ -16,6 +17,7 @@ namespace Infragistics.Win.UltraWinDock.Design
 		private IDesignerEventService eventService;
 		private ISelectionService selectionService;
 		private IDesignerHost host;
+		private IComponentChangeService changeService;
 
 		#endregion Member Variables
 
@@ -31,7 +33,8 @@ namespace Infragistics.Win.UltraWinDock.Design
 		#region Base Class Overrides
 
 		/// <summary>
-		/// Hooks the designer host, the designer event service and the selection service; a new manager gets the root component as its host.
+		/// Hooks the designer host, the component change service, the designer event service and the
+		/// selection service; a new manager gets the root component as its host.
 		/// </summary>
 		/// <param name="component">The dock manager.</param>
 		public override void Initialize( IComponent component )
@@ -48,6 +51,10 @@ namespace Infragistics.Win.UltraWinDock.Design
 				this.Manager.HostControl = (ContainerControl)this.host.RootComponent;
 			else
 				this.Manager.InitializeComponent();
+
+			this.changeService = this.GetService( typeof( IComponentChangeService ) ) as IComponentChangeService;
+			if ( null != this.changeService )
+				this.changeService.ComponentRemoving += new ComponentEventHandler( this.OnComponentRemoving );
 
 			// The IDE raises the active designer change here (Mono's designer host never raises Deactivated).
 			this.eventService = this.GetService( typeof( IDesignerEventService ) ) as IDesignerEventService;
@@ -76,9 +83,13 @@ namespace Infragistics.Win.UltraWinDock.Design
 				if ( null != this.host )
 					this.host.LoadComplete -= new EventHandler( this.OnLoadComplete );
 
+				if ( null != this.changeService )
+					this.changeService.ComponentRemoving -= new ComponentEventHandler( this.OnComponentRemoving );
+
 				this.eventService = null;
 				this.selectionService = null;
 				this.host = null;
+				this.changeService = null;
 			}
 
 			base.Dispose( disposing );
@@ -106,6 +117,17 @@ namespace Infragistics.Win.UltraWinDock.Design
 		{
 			this.host.LoadComplete -= new EventHandler( this.OnLoadComplete );
 			this.Manager.InitializeComponent();
+		}
+
+		private void OnComponentRemoving( object sender, ComponentEventArgs e )
+		{
+			// A control deleted through the host takes its pane with it; removing the pane prunes
+			// an emptied dock area.
+			Control control = e.Component as Control;
+			DockableControlPane pane = null != control ? this.Manager.PaneFromControl( control ) : null;
+
+			if ( null != pane )
+				this.Manager.ControlPanes.Remove( pane );
 		}
 
 		private void OnSelectionChanged( object sender, EventArgs e )
