@@ -308,6 +308,14 @@ namespace Infragistics.Win.UltraWinDock
 			if (triggerId is PropertyIds && (PropertyIds)triggerId == PropertyIds.Pinned)
 				this.InvalidateUnpinnedTabAreas(true, true);
 
+			// A pane's text sizes its unpinned tab and shows in the flyout's caption.
+			if (triggerId is DockablePaneBase.PanePropIds && ((DockablePaneBase.PanePropIds)triggerId == DockablePaneBase.PanePropIds.Text ||
+				(DockablePaneBase.PanePropIds)triggerId == DockablePaneBase.PanePropIds.TextTab))
+			{
+				this.InvalidateUnpinnedTabAreas(true, true);
+				this.InvalidateAutoHideControl(true, false);
+			}
+
 			// ignore size changes at design time
 			if (this.IsDesignMode && triggerId is PropertyIds && (PropertyIds)triggerId == PropertyIds.Size)
 				return;

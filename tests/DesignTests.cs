@@ -4,8 +4,10 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 using System.IO;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinTabs;
 using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinDock.Design;
 using Xunit;
@@ -52,6 +54,16 @@ namespace Tests
 				Assert.Same(tb1, selection.PrimarySelection);
 				Assert.Same(pane1, m.ActivePane);
 				Assert.NotNull(new ControlPanePropertyTab().GetProperties(tb1, null)["Closed"]);
+
+				// Text set after docking sizes the pane's unpinned tab (at design time docked panes
+				// start with an empty text: Mono's Control.Name does not fall back to the site's name).
+				pane2.Unpin();
+				UnpinnedTabArea tabArea = root.Controls.OfType<UnpinnedTabArea>().Single(a => a.Dock == DockStyle.Right);
+				tabArea.MainUIElement.ElementFromPoint(Point.Empty);
+				pane2.Text = "Second pane";
+				tabArea.MainUIElement.ElementFromPoint(Point.Empty);
+				Assert.True(UI.All(tabArea.MainUIElement).OfType<TabItemUIElement>().Single().Rect.Height > TextRenderer.MeasureText(pane2.Text, tabArea.Font).Width);
+				pane2.Pin();
 
 				// Floating windows hide while another designer is active.
 				pane2.Float();
