@@ -43,7 +43,8 @@ namespace Infragistics.Win.UltraWinDock.Design
 
 			// A loading host runs the form's code (BeginInit, the panes, HostControl, EndInit), and
 			// EndInit leaves the initialization to the designer. A new manager gets the root as its
-			// host, as the designer's code then writes HostControl = this, and the setter initializes.
+			// host, as the designer's code then writes HostControl = this, and the setter initializes
+			// it; without a container root it is initialized at once.
 			this.host = this.GetService( typeof( IDesignerHost ) ) as IDesignerHost;
 			if ( null != this.host && this.host.Loading )
 				this.host.LoadComplete += new EventHandler( this.OnLoadComplete );
