@@ -68,20 +68,26 @@ namespace Infragistics.Win.UltraWinDock
 			this.PerformLayout();
 		}
 
-		/// <summary>Tells the manager that the active pane may have changed.</summary>
+		/// <summary>Tells the manager, once focus has moved, that the active pane may have changed.</summary>
 		protected override void OnEnter( EventArgs e )
 		{
 			base.OnEnter( e );
-
-			if ( this.Owner != null )
-				this.Owner.NotifyPossibleActivePaneChange();
+			this.NotifyOnceFocusMoved();
 		}
 
 		/// <summary>Tells the manager, once focus has moved, that the active pane may have changed.</summary>
 		protected override void OnLeave( EventArgs e )
 		{
 			base.OnLeave( e );
+			this.NotifyOnceFocusMoved();
+		}
 
+		#endregion // Base Class Overrides
+
+		#region Private Methods
+
+		private void NotifyOnceFocusMoved()
+		{
 			if ( this.Owner == null )
 				return;
 
@@ -90,10 +96,6 @@ namespace Infragistics.Win.UltraWinDock
 			else
 				this.Owner.NotifyPossibleActivePaneChange();
 		}
-
-		#endregion // Base Class Overrides
-
-		#region Private Methods
 
 		private void NotifyActivePaneChange()
 		{

@@ -94,6 +94,19 @@ namespace Tests
 			}
 		}
 
+		/// <summary>Clicks the middle of the control with the X server's own mouse, as a user does.</summary>
+		private static void RealClick(Control c)
+		{
+			Point p = c.PointToScreen(Middle(c.ClientRectangle));
+			using (var xdotool = System.Diagnostics.Process.Start("xdotool", string.Format("mousemove {0} {1} click 1", p.X, p.Y)))
+				xdotool.WaitForExit();
+			for (int i = 0; i < 20; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+		}
+
 		private static Point Middle(Rectangle r)
 		{
 			return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
@@ -401,7 +414,8 @@ namespace Tests
 		{
 			using (Host host = NewHost())
 			{
-				Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.VerticalSplit, "a", "b");
+				Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.VerticalSplit, "a");
+				Dock(host, DockedLocation.DockedRight, ChildPaneStyle.VerticalSplit, "b");
 				DockableControlPane a = Pane(host, "a"), b = Pane(host, "b");
 				List<string> log = new List<string>();
 				host.Manager.PaneActivate += (s, e) => log.Add("+" + e.Pane.Text);
@@ -409,14 +423,14 @@ namespace Tests
 
 				a.Control.Focus();
 				Application.DoEvents();
-				b.Control.Focus();
-				Application.DoEvents();
+				RealClick(b.Control);
 
-				Assert.Same(b, host.Manager.ActivePane);
+				// the look and the events come without anyone reading ActivePane, whose getter checks
 				Assert.Equal(new[] { "+a", "-a", "+b" }, log);
 				PaneCaptionUIElement active = Find<PaneCaptionUIElement>(b), inactive = Find<PaneCaptionUIElement>(a);
 				Assert.Equal(SystemColors.ActiveCaption.ToArgb(), Pixel(active, Middle(active.Rect)).ToArgb());
 				Assert.Equal(SystemColors.Control.ToArgb(), Pixel(inactive, Middle(inactive.Rect)).ToArgb());
+				Assert.Same(b, host.Manager.ActivePane);
 			}
 		}
 
