@@ -569,11 +569,11 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		/// <summary>
-		/// Lays out again when the pane tree changed since the last layout.
+		/// Lays out again when the pane tree changed since the last layout, unless layout is suspended.
 		/// </summary>
 		private void VerifyLayout()
 		{
-			if ( this.dockAreaPane != null && this.Owner != null && this.ComputeSignature( this.dockAreaPane, 17 ) != this.signature )
+			if ( this.dockAreaPane != null && this.Owner != null && !this.Owner.IsLayoutSuspended && this.ComputeSignature( this.dockAreaPane, 17 ) != this.signature )
 			{
 				this.SyncSizeFromPane();
 				this.MainUIElement.DirtyChildElements();

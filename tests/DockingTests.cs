@@ -355,12 +355,23 @@ namespace Tests
 			using (Host host = NewHost())
 			{
 				DockAreaPane area = Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.TabGroup, "a");
+				Dock(host, DockedLocation.DockedRight, ChildPaneStyle.VerticalSplit, "b", "c");
+				Control c = Pane(host, "c").Container;
+				Rectangle bounds = c.Bounds;
 				Assert.False(host.Manager.SuspendLayout());
 				Assert.True(host.Manager.IsLayoutSuspended);
+				Pane(host, "b").Close();
+				c.Parent.Refresh();
+				Application.DoEvents();
+				Assert.Equal(bounds, c.Bounds);
+				host.Manager.ResumeLayout();
+				Application.DoEvents();
+				Assert.True(c.Height > bounds.Height);
+
+				host.Manager.SuspendLayout();
 				host.Manager.HideAll();
 				Application.DoEvents();
 				Assert.True(area.Container.Visible);
-
 				host.Manager.ResumeLayout();
 				Application.DoEvents();
 				Assert.False(host.Manager.IsLayoutSuspended);
