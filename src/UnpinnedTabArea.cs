@@ -310,7 +310,7 @@ namespace Infragistics.Win.UltraWinDock
 
 				if ( style == TabStyle.Flat )
 				{
-					if ( rect.Height > rect.Width )
+					if ( ((UnpinnedTabArea)this.Control).IsVertical )
 						g.DrawLine( SystemPens.ControlDark, rect.Left + 3, rect.Bottom, rect.Right - 3, rect.Bottom );
 					else
 						g.DrawLine( SystemPens.ControlDark, rect.Right, rect.Top + 3, rect.Right, rect.Bottom - 3 );
@@ -326,7 +326,7 @@ namespace Infragistics.Win.UltraWinDock
 				UltraDockManager manager = this.Manager;
 				DockableControlPane pane = this.Pane;
 				Rectangle rect = this.Rect;
-				bool vertical = rect.Height > rect.Width;
+				bool vertical = ((UnpinnedTabArea)this.Control).IsVertical;
 				Size imageSize = this.ImageSize;
 				AppearanceData appData = new AppearanceData();
 				AppearancePropFlags flags = AppearancePropFlags.ForeColor;

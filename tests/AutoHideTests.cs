@@ -261,6 +261,32 @@ namespace Tests
 				Assert.True(rd.Y > rb.Bottom, "a gap parts the tab groups");
 				Assert.Equal(new[] { ra.X, ra.X }, new[] { rb.X, rd.X });
 				Assert.Equal(Area(host, DockStyle.Left).Right, Area(host, DockStyle.Bottom).Left);
+
+				// a short text stands upright on the top and bottom areas and turns on the sides
+				foreach (DockableControlPane p in m.ControlPanes)
+				{
+					p.Text = "-";
+					p.Settings.TabAppearance.ForeColor = Color.Red;
+				}
+
+				foreach (UnpinnedTabArea area in host.Form.Controls.OfType<UnpinnedTabArea>())
+				{
+					area.MainUIElement.DirtyChildElements();
+					UIElement tab = Tab(area, m.ControlPanes.Cast<DockableControlPane>().First(p => Tab(area, p) != null));
+					Rectangle ink = Rectangle.Empty;
+
+					using (Bitmap bmp = new Bitmap(area.Width, area.Height))
+					using (Graphics g = Graphics.FromImage(bmp))
+					{
+						tab.Draw(g);
+						for (int x = tab.Rect.Left; x < tab.Rect.Right; x++)
+							for (int y = tab.Rect.Top; y < tab.Rect.Bottom; y++)
+								if (bmp.GetPixel(x, y).R > 150 && bmp.GetPixel(x, y).G < 100)
+									ink = ink.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(ink, new Rectangle(x, y, 1, 1));
+					}
+
+					Assert.Equal(area.Dock == DockStyle.Left || area.Dock == DockStyle.Right, ink.Height > ink.Width);
+				}
 			}
 		}
 
