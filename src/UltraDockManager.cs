@@ -54,7 +54,7 @@ namespace Infragistics.Win.UltraWinDock
 		private const UIElementBorderStyle BorderStyleUnpinnedTabAreaDefault = UIElementBorderStyle.None;
 		private const UIElementBorderStyle BorderStyleSplitterBarsDefault = UIElementBorderStyle.None;
 		private const DragWindowStyle DragWindowStyleDefault = DragWindowStyle.Outline;
-		private const ScaleImage ScaleImagesDefault = ScaleImage.Always;
+		private const ScaleImage ScaleImagesDefault = ScaleImage.OnlyWhenNeeded;
 		private const bool ShowFloatingWindowsDefault = true;
 		private const bool ShowPinButtonDefault = true;
 		private const bool ShowCloseButtonDefault = true;

@@ -129,6 +129,8 @@ namespace Tests
 				a.Manager.SplitterBarWidth = 9;
 				a.Manager.ShowCloseButton = false;
 				a.Manager.AutoHideDelay = 1234;
+				a.Manager.ScaleImages = ScaleImage.OnlyWhenNeeded;
+				b.Manager.ScaleImages = ScaleImage.Always;
 				a.Manager.WindowStyle = WindowStyle.VC6;
 				a.Manager.Appearances.Add("red").BackColor = Color.Red;
 				a.Manager.SplitterBarAppearance = a.Manager.Appearances["red"];
@@ -143,6 +145,7 @@ namespace Tests
 				Assert.Equal(expected, Describe(b));
 				Assert.Equal(b.Form.Controls.Find("a", true)[0], Pane(b, "a").Control);
 				Assert.Same(b.Manager.Appearances["red"], b.Manager.SplitterBarAppearance);
+				Assert.Equal(ScaleImage.OnlyWhenNeeded, b.Manager.ScaleImages);
 				Assert.True(Pane(b, "d").IsUnpinned && Pane(b, "f").Closed && !Pane(b, "f").Container.Visible);
 				Assert.Equal(new Point(500, 300), Pane(b, "g").Container.FindForm().Location);
 				Assert.Same(b.Form, Pane(b, "g").Container.FindForm().Owner);

@@ -58,7 +58,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ImageSizesResolveResetAndSerialize()
+		public void ImageSizesAndScalingResolveResetAndSerialize()
 		{
 			using (UltraDockManager m = new UltraDockManager())
 			{
@@ -76,6 +76,7 @@ namespace Tests
 				caption.ResetValue(m);
 				Assert.Equal(new Size(16, 16), m.ImageSizeCaptionResolved);
 				Assert.False(caption.ShouldSerializeValue(m));
+				Assert.False(TypeDescriptor.GetProperties(m)["ScaleImages"].ShouldSerializeValue(m));
 			}
 		}
 
