@@ -75,6 +75,21 @@ namespace Infragistics.Win.UltraWinDock
 			get { return WindowDockingArea.GetManager( this ); }
 		}
 
+		/// <summary>
+		/// The pane a drag from here moves: the floating dock area when this caption stands in
+		/// for its window's caption, so that the window moves.
+		/// </summary>
+		private DockablePaneBase DragPane
+		{
+			get
+			{
+				UltraDockManager manager = this.Manager;
+				DockablePaneBase pane = this.Pane;
+
+				return manager != null && pane is DockableControlPane && manager.IsFloatingDockAreaCaption( pane ) ? pane.DockAreaPane : pane;
+			}
+		}
+
 		private bool IsActive
 		{
 			get
@@ -295,20 +310,20 @@ namespace Infragistics.Win.UltraWinDock
 				return false;
 
 			this.Pane.Activate();
-			DragManager.OnMouseDown( this, this.Pane, e );
+			DragManager.OnMouseDown( this, this.DragPane, e );
 			return true;
 		}
 
 		/// <summary>Drags the pane.</summary>
 		protected override void OnMouseMove( MouseEventArgs e )
 		{
-			DragManager.OnMouseMove( this, this.Pane, e );
+			DragManager.OnMouseMove( this, this.DragPane, e );
 		}
 
 		/// <summary>Drops a dragged pane.</summary>
 		protected override bool OnMouseUp( MouseEventArgs e )
 		{
-			DragManager.OnMouseUp( this, this.Pane, e );
+			DragManager.OnMouseUp( this, this.DragPane, e );
 			return true;
 		}
 

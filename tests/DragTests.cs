@@ -139,14 +139,18 @@ namespace Tests
 				Assert.Equal(DockedState.Floating, notes.DockedState);
 				Assert.True(window.Visible && window.Bounds.Contains(middle), window.Bounds + " " + middle);
 
-				// a floating window dragged by its caption to an edge docks there, its window goes
+				// the pane's caption stands in for the window's: dragging it moves the window, to an edge docks it there
 				DockAreaPane floating = notes.DockAreaPane;
-				Drag(Find<PaneCaptionUIElement>(floating), floating, true, new Point(h.X + h.Width / 2, h.Y + 3));
+				Point at = window.Location, from = Screen(Find<PaneCaptionUIElement>(notes));
+				Drag(notes, new Point(from.X + 40, from.Y + 30));
+				Assert.Equal(new Point(at.X + 40, at.Y + 30), window.Location);
+				Assert.Same(floating, notes.DockAreaPane);
+				Drag(notes, new Point(h.X + h.Width / 2, h.Y + 3));
 				Assert.Equal("DockedTop:Notes | DockedRight:Tree | DockedLeft:Output", Layout(host));
 				Assert.False(window.Visible);
 
 				Assert.Equal(new[] { "start Output", "before Output DockedLeft", "after Output", "start Tree", "before Tree DockedRight", "after Tree",
-					"start Notes", "before Notes Floating", "after Notes", "start window", "before window DockedTop", "after window" }, log);
+					"start Notes", "before Notes Floating", "after Notes", "start window", "start window", "before window DockedTop", "after window" }, log);
 			}
 		}
 

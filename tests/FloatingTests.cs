@@ -102,7 +102,6 @@ namespace Tests
 				Assert.True(window.Visible);
 				Assert.Same(host.Form, window.Owner);
 				Assert.Equal("Notes", window.Text);
-				Assert.True(notes.DockAreaPane.Container.Top > 0, "the window's own caption is above its docking area");
 
 				notes.Dock(true);
 				Assert.Same(left, notes.DockAreaPane);
@@ -131,8 +130,21 @@ namespace Tests
 				DoubleClick(left.Container, tree);
 				Assert.Equal(DockedState.Floating, tree.DockedState);
 
-				// the window's caption names the pane and docks the whole window back
+				// one caption, the pane's, stands in for the window's; double-clicking it docks the pane back
 				FloatingWindowContainer window = Window(tree);
+				List<DockablePaneBase> moved = new List<DockablePaneBase>();
+				host.Manager.AfterDockChange += (s, e) => moved.Add(e.Pane);
+				Assert.Empty(All(window.MainUIElement).OfType<PaneCaptionUIElement>());
+				Assert.Equal(3, tree.DockAreaPane.Container.Top);
+				DoubleClick(tree.DockAreaPane.Container, tree);
+				Assert.Same(left, tree.DockAreaPane);
+				Assert.Equal(new DockablePaneBase[] { tree }, moved);
+
+				// a dock area whose ShowCaption is True shows the window's caption, which names the pane and docks the whole window back
+				tree.Float();
+				tree.DockAreaPane.Settings.ShowCaption = DefaultableBoolean.True;
+				window = Window(tree);
+				window.PerformLayout();
 				Assert.Equal("Tree", tree.DockAreaPane.TextResolved);
 				DoubleClick(window, tree.DockAreaPane);
 				Assert.Same(left, tree.DockAreaPane);
