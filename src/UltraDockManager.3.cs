@@ -795,6 +795,9 @@ namespace Infragistics.Win.UltraWinDock
 
             // Deserialize the stream into an UltraDockManager.
             UltraDockManager deserializedDockManager = formatter.Deserialize(stream) as UltraDockManager;
+            if (null == deserializedDockManager)
+                throw new SerializationException("The stream does not hold a saved layout.");
+
             this.isLoadingFromStream = true;
 
             try

@@ -4,6 +4,9 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Runtime.Serialization.Formatters.Soap;
 using System.Text;
 using System.Windows.Forms;
 using Infragistics.Win;
@@ -134,6 +137,7 @@ namespace Tests
 				a.Manager.WindowStyle = WindowStyle.VC6;
 				a.Manager.Appearances.Add("red").BackColor = Color.Red;
 				a.Manager.SplitterBarAppearance = a.Manager.Appearances["red"];
+				a.Manager.Appearances["red"].Image = new Bitmap(3, 2);
 				a.Manager.DefaultPaneSettings.AllowClose = DefaultableBoolean.False;
 				Pane(a, "a").Settings.AllowPin = DefaultableBoolean.False;
 				Pane(a, "a").Settings.TabAppearance.BackColor = Color.Yellow;
@@ -145,6 +149,7 @@ namespace Tests
 				Assert.Equal(expected, Describe(b));
 				Assert.Equal(b.Form.Controls.Find("a", true)[0], Pane(b, "a").Control);
 				Assert.Same(b.Manager.Appearances["red"], b.Manager.SplitterBarAppearance);
+				Assert.Equal(new Size(3, 2), ((Image)b.Manager.Appearances["red"].Image).Size);
 				Assert.Equal(ScaleImage.OnlyWhenNeeded, b.Manager.ScaleImages);
 				Assert.True(Pane(b, "d").IsUnpinned && Pane(b, "f").Closed && !Pane(b, "f").Container.Visible);
 				Assert.Equal(new Point(500, 300), Pane(b, "g").Container.FindForm().Location);
@@ -233,11 +238,44 @@ namespace Tests
 				Assert.Throws<ArgumentNullException>(() => b.Manager.LoadFromXML(null));
 				Assert.Throws<ArgumentNullException>(() => a.Manager.SaveAsXML(null));
 
+				// a stream holding another type than a layout's is refused before the type is made, and the layout stays
+				foreach (bool xml in new[] { false, true })
+				{
+					using (MemoryStream stream = new MemoryStream())
+					{
+						IFormatter formatter = xml ? (IFormatter)new SoapFormatter() : new BinaryFormatter();
+						formatter.Serialize(stream, new NotALayout());
+						Assert.Throws<SerializationException>(() => Load(a.Manager, stream.ToArray(), xml));
+					}
+				}
+
+				Assert.Equal(0, NotALayout.Made);
+				Assert.Equal(3, a.Manager.DockAreas[0].Panes.Count);
+
 				Load(b.Manager, Save(a.Manager, true), true);
 
 				Assert.Equal(new[] { "a", "c" }, b.Manager.ControlPanes.Cast<DockableControlPane>().Select(p => p.Key));
 				Assert.Equal(new[] { "a", "c" }, b.Manager.DockAreas[0].Panes.Cast<DockablePaneBase>().Select(p => p.Key));
 				Assert.True(Pane(b, "a").Container.Visible);
+			}
+		}
+
+		[Serializable]
+		public class NotALayout : ISerializable
+		{
+			public static int Made;
+
+			public NotALayout()
+			{
+			}
+
+			protected NotALayout(SerializationInfo info, StreamingContext context)
+			{
+				Made++;
+			}
+
+			public void GetObjectData(SerializationInfo info, StreamingContext context)
+			{
 			}
 		}
 
