@@ -294,9 +294,9 @@ namespace Infragistics.Win.UltraWinDock
 					// panes from re-initializing themselves if they are
 					// removed and then reinserted in another place
 					if (pane.DockedState == DockedState.Floating)
-						pane.SetParentFloating(null);
+						child.SetParentFloating(null);
 					else
-						pane.SetParentDocked(null);
+						child.SetParentDocked(null);
 
 					this.InternalPaneRemoved(child);
 				}
@@ -1329,7 +1329,7 @@ namespace Infragistics.Win.UltraWinDock
 						DockablePaneBase childPane = currentGroup.Panes[i];
 
 						// move the pane containing the child pane
-						this.MovePanes( childPane, newParent, i, false);
+						this.MovePanes( childPane, newParent, 0, false);
 					}
 				}
 				else

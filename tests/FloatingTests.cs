@@ -205,6 +205,32 @@ namespace Tests
 				floating.Dock(true);
 				Assert.Equal(new[] { "Notes", "Log" }, left.Panes.Cast<DockablePaneBase>().Select(p => p.Text));
 				Assert.Same(floating, Pane(host, "Tree").DockAreaPane);
+
+				// panes that were never docked dock into a new area in their order
+				Dock(host, DockedLocation.Floating, ChildPaneStyle.TabGroup, "One", "Two", "Three").Dock(true);
+				Assert.Equal(DockedLocation.DockedLeft, Pane(host, "One").DockAreaPane.DockedLocation);
+				Assert.Equal(new[] { "One", "Two", "Three" }, Pane(host, "One").DockAreaPane.Panes.Cast<DockablePaneBase>().Select(p => p.Text));
+			}
+		}
+
+		[Fact]
+		public void PanesTakenOutWithTheirGroupForgetIt()
+		{
+			using (Host host = new Host())
+			{
+				DockAreaPane left = Dock(host, DockedLocation.DockedLeft, ChildPaneStyle.HorizontalSplit, "Tree", "Notes");
+				DockableControlPane tree = Pane(host, "Tree");
+				DockableGroupPane group = new DockableGroupPane(ChildPaneStyle.TabGroup);
+				left.Panes.Add(group);
+				group.Panes.Add(tree);
+				left.Panes.Remove(group);
+
+				// floated elsewhere and docked back, the pane gets a new area rather than the removed group
+				Dock(host, DockedLocation.Floating, ChildPaneStyle.HorizontalSplit, "Log").Panes.Add(tree);
+				tree.Dock(true);
+				Assert.Contains(tree.DockAreaPane, host.Manager.DockAreas.Cast<DockAreaPane>());
+				Assert.Equal(DockedState.Docked, tree.DockedState);
+				Assert.True(tree.Container.Visible);
 			}
 		}
 
