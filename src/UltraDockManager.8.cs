@@ -788,7 +788,8 @@ namespace Infragistics.Win.UltraWinDock
 
             foreach (UnpinnedTabArea tabArea in this.UnpinnedTabAreas)
             {
-                tabArea.AllowDrop = value;
+                if (null != tabArea)
+                    tabArea.AllowDrop = value;
             }
 
             foreach (WindowDockingArea windowArea in this.WindowDockingAreas)
@@ -806,7 +807,8 @@ namespace Infragistics.Win.UltraWinDock
                 windowArea.AllowDrop = value;
             }
 
-            this.AutoHideControl.AllowDrop = value;
+            if (null != this.AutoHideControl)
+                this.AutoHideControl.AllowDrop = value;
         }
         #endregion //InitializeAllowDrop
     

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinDock;
@@ -35,6 +36,22 @@ namespace Tests
 				Assert.Equal(0.5, m.DragWindowOpacity);
 				m.DragWindowOpacity = 0.25;
 				Assert.Equal(new object[] { PropertyIds.SplitterBarWidth, PropertyIds.AutoHideDelay, PropertyIds.DragWindowOpacity }, host.Changes);
+			}
+		}
+
+		[Fact]
+		public void AllowDropSetBeforeTheHostReachesWhatTheManagerMakes()
+		{
+			using (Form form = new Form())
+			using (UltraDockManager m = new UltraDockManager())
+			{
+				m.AllowDrop = false;
+				m.HostControl = form;
+				TextBox box = new TextBox();
+				form.Controls.Add(box);
+				Assert.False(m.DockControls(new Control[] { box }, DockedLocation.DockedLeft, ChildPaneStyle.TabGroup).Container.AllowDrop);
+				m.AllowDrop = true;
+				Assert.True(m.DockAreas[0].Container.AllowDrop);
 			}
 		}
 
