@@ -196,10 +196,15 @@ namespace Infragistics.Win.UltraWinDock
 				if (fl_isFloatingPane)
 				{
 					FloatingWindowContainer floater = this.CreateFloatingWindow();
-					this.ReparentControl((System.Windows.Forms.Control)container, (System.Windows.Forms.Control)floater);
 
-					floater.Owner = this.hookedHostControlForm;
-					floater.Initialize(pane);
+					// null when the window can't be made for lack of trust: the area stays without one
+					if (null != floater)
+					{
+						this.ReparentControl((System.Windows.Forms.Control)container, (System.Windows.Forms.Control)floater);
+
+						floater.Owner = this.hookedHostControlForm;
+						floater.Initialize(pane);
+					}
 				}
 				else
 					this.ReparentControl((System.Windows.Forms.Control)container, this.HostControl as System.Windows.Forms.Control);
@@ -876,7 +881,7 @@ namespace Infragistics.Win.UltraWinDock
                 this.UnusedWindowDockingAreas.RemoveAt( index );
 
                 if ( container.IsDisposed || container.Disposing )
-                    container = this.CreateDockingArea();
+                    return this.CreateDockingArea();
             }
             else
             {
@@ -978,7 +983,7 @@ namespace Infragistics.Win.UltraWinDock
                 this.UnusedDockableWindows.RemoveAt( index );
 
                 if ( window.IsDisposed || window.Disposing )
-                    window = this.CreateDockableWindow();
+                    return this.CreateDockableWindow();
             }
             else
             {

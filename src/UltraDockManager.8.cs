@@ -74,7 +74,7 @@ namespace Infragistics.Win.UltraWinDock
             if (dirtyChildElements)
                 controlElement.DirtyChildElements();
 
-            controlElement.Control.Invalidate();
+            controlElement.Control.Invalidate(invalidateChildControls);
             if (recursive)
             {
                 foreach (Control control in controlElement.Control.Controls)
@@ -170,7 +170,7 @@ namespace Infragistics.Win.UltraWinDock
             if (this.lastCheckedPanesCollectionVersion == this.panesCollectionVersion)
                 return;
 
-            this.panesCollectionVersion = this.lastCheckedPanesCollectionVersion;
+            this.lastCheckedPanesCollectionVersion = this.panesCollectionVersion;
 
             if (this.panesCollection == null)
                 this.panesCollection = new HybridDictionary(10, false);
