@@ -456,6 +456,7 @@ namespace Tests
 				host.Manager.MouseEnterElement += (s, e) => entered.Add(e.Element);
 				host.Form.Controls.Add(new Button());
 				host.Form.Controls[host.Form.Controls.Count - 1].Focus();
+				Cursor.Position = host.Form.PointToScreen(new Point(-30, -30)); // the real pointer, left by an earlier test, off the host
 
 				PaneCaptionUIElement caption = Find<PaneCaptionUIElement>(a);
 				Point middle = Middle(caption.Rect);
