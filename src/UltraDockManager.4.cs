@@ -302,12 +302,12 @@ namespace Infragistics.Win.UltraWinDock
 				}
 
 				// avoid recursion
-				bool oldIsBeingRepositioning = group.IsBeingRepositioned;
+				bool wasBeingRepositioned = group.IsBeingRepositioned;
 				group.IsBeingRepositioned = true;
 				group.Panes.Clear();
 				// The previous value is restored rather than false, so a caller that had already
 				// set the flag keeps it.
-				group.IsBeingRepositioned = oldIsBeingRepositioning;
+				group.IsBeingRepositioned = wasBeingRepositioned;
 
 				if (pane is DockAreaPane)
 				{
@@ -581,10 +581,10 @@ namespace Infragistics.Win.UltraWinDock
 		/// </summary>
 		private UIElement CustomGetDescendant(UIElement element, Type type, object context)
 		{
-			Type type1 = element.GetType();
+			Type elementType = element.GetType();
 
 			// ensure the base common type is returned, and only if context matches
-			if ( type == type1 || type1.IsSubclassOf(type) )
+			if ( type == elementType || elementType.IsSubclassOf(type) )
 			{				
 				if ( element.HasContext(context, false) )
 					return element;

@@ -445,12 +445,12 @@ namespace Infragistics.Win.UltraWinDock
 								 && groupPane.Panes[0] is DockableControlPane ) 
 							{
 								// Move the item at the same index that the grouppane was located
-								int scrap = groupPane.Parent.Panes.IndexOf( groupPane );
+								int groupIndex = groupPane.Parent.Panes.IndexOf( groupPane );
 								// The lone control pane is inserted at the index the group pane
 								// held, so it takes the group's place. For example, with the
 								// parent holding [A, G, B], C goes in at 1 and removing G leaves
 								// [A, C, B].
-								MovePanes(groupPane.Panes[0], parentPane, scrap, false, true);
+								MovePanes(groupPane.Panes[0], parentPane, groupIndex, false, true);
 								
 								groupPane.Parent.Panes.Remove(groupPane);
 								madeAChange = true;
@@ -547,18 +547,18 @@ namespace Infragistics.Win.UltraWinDock
 							// Allow the dockAreaPane to absorb its only DockableGroupPane child if
 							// no control panes reference it.
 						 
-							DockableGroupPane panePane = groupPane.Panes[0] as DockableGroupPane;
+							DockableGroupPane childGroup = groupPane.Panes[0] as DockableGroupPane;
 							// InitializeFrom copies every property category from the absorbed
 							// child, so the dock area's own size is saved here and put back
 							// afterwards.
 							Size size = groupPane.Size;
 
-							groupPane.InitializeFrom(panePane, PropertyCategories.All);
+							groupPane.InitializeFrom(childGroup, PropertyCategories.All);
 							groupPane.Size	   = size;
 
-							for (int i = panePane.Panes.Count - 1; i >= 0; i-- ) 
+							for (int i = childGroup.Panes.Count - 1; i >= 0; i-- ) 
 							{
-								MovePanes(panePane.Panes[i], groupPane, i, false, true);
+								MovePanes(childGroup.Panes[i], groupPane, i, false, true);
 							}
 
 							// determine if the pane is docked or floating
@@ -569,18 +569,18 @@ namespace Infragistics.Win.UltraWinDock
 							{
 								bool isTestPaneDocked = (testPane.DockedState == DockedState.Docked);
 
-								if (!isDocked && isTestPaneDocked && testPane.ParentFloating == panePane)
+								if (!isDocked && isTestPaneDocked && testPane.ParentFloating == childGroup)
 								{
 									testPane.SetParentFloating(groupPane);
 								}
-								else if (isDocked && !isTestPaneDocked && testPane.ParentDocked == panePane)
+								else if (isDocked && !isTestPaneDocked && testPane.ParentDocked == childGroup)
 								{
 									testPane.SetParentDocked(groupPane);
 								}
 							}
 
 							// remove the group pane
-							groupPane.Panes.Remove(panePane);
+							groupPane.Panes.Remove(childGroup);
 
 							madeAChange = true;
 						}						
@@ -630,12 +630,12 @@ namespace Infragistics.Win.UltraWinDock
 			for (int i = this.DockAreas.Count - 1; i >= 0; i--)
 			{
 				DockAreaPane dockArea = this.DockAreas[i];
-				DockablePaneBase forgeroundPane = null;
-				// A dock area with no manager keeps forgeroundPane null, so it is always removed.
+				DockablePaneBase referencingPane = null;
+				// A dock area with no manager keeps referencingPane null, so it is always removed.
 				if (dockArea.Manager != null)
-					forgeroundPane = FindPaneWithCriteria(dockArea, predicate);
+					referencingPane = FindPaneWithCriteria(dockArea, predicate);
 
-				if (forgeroundPane == null)
+				if (referencingPane == null)
 					this.DockAreas.Remove(dockArea);
 			}
 		}
@@ -1100,8 +1100,8 @@ namespace Infragistics.Win.UltraWinDock
 					// area.
 					if (pane.IsUnpinned)
 					{
-						UnpinnedTabArea ua = this.GetUnpinnedAreaForPane(controlPane);
-						ua.AddUnpinnedPane(controlPane);
+						UnpinnedTabArea tabArea = this.GetUnpinnedAreaForPane(controlPane);
+						tabArea.AddUnpinnedPane(controlPane);
 
 						// The autohide control is designed to parent all unpinned panes' container.
 						ReparentControl(controlPane.Container, this.AutoHideControl);
