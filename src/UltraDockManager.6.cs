@@ -182,7 +182,7 @@ namespace Infragistics.Win.UltraWinDock
 
         private WindowDockingArea CreateDockAreaContainer( DockAreaPane pane )
         {
-            bool fl_isFloatingPane = pane.DockedLocation == DockedLocation.Floating;
+            bool isFloatingPane = pane.DockedLocation == DockedLocation.Floating;
 
             WindowDockingArea container = pane.Container;
 
@@ -193,7 +193,7 @@ namespace Infragistics.Win.UltraWinDock
 				pane.Container = container;
 				container.Size = pane.Size;
 
-				if (fl_isFloatingPane)
+				if (isFloatingPane)
 				{
 					FloatingWindowContainer floater = this.CreateFloatingWindow();
 
@@ -218,7 +218,7 @@ namespace Infragistics.Win.UltraWinDock
 
 		#region FindPane
 
-        private bool DoesControlPaneExist( DockablePaneBase pane, object collection )
+        private bool AddControlPaneToCollection( DockablePaneBase pane, object collection )
         {
             DockableControlPane cPane = pane as DockableControlPane;
             if ( null != cPane )
@@ -326,7 +326,7 @@ namespace Infragistics.Win.UltraWinDock
                 return;
 
             bool oldUpdateValue = this.IsUpdating;
-            bool hadSusppendLayout = this.SuspendLayout();
+            bool wasLayoutSuspended = this.SuspendLayout();
 
             if ( !oldUpdateValue )
                 this.BeginUpdate();
@@ -347,10 +347,10 @@ namespace Infragistics.Win.UltraWinDock
                 foreach ( DockAreaPane pane in this.DockAreas )
                     this.RemoveDockAreaContainer( pane );
 
-                foreach ( MdiChildFormBase mdiCHild in this.MdiChildForms )
+                foreach ( MdiChildFormBase mdiChild in this.MdiChildForms )
                 {
-                    this.RemoveContextMenu( mdiCHild );
-                    mdiCHild.Dispose();
+                    this.RemoveContextMenu( mdiChild );
+                    mdiChild.Dispose();
                 }
 
                 this.DestroyManagedControls();
@@ -367,7 +367,7 @@ namespace Infragistics.Win.UltraWinDock
             if ( !oldUpdateValue )
                 this.EndUpdate();
 
-            if ( !hadSusppendLayout )
+            if ( !wasLayoutSuspended )
                 this.ResumeLayout();
         }
 
@@ -685,8 +685,8 @@ namespace Infragistics.Win.UltraWinDock
                 UIPermission perm = new UIPermission( UIPermissionWindow.AllWindows );
                 perm.Assert();
 
-                System.Windows.Forms.Control canidate1 = control.Parent;
-                if ( canidate1 == newParent )
+                System.Windows.Forms.Control oldParent = control.Parent;
+                if ( oldParent == newParent )
                 {
                     if ( null != newParent && false == newParent.Contains( control ) )
                         newParent.Controls.Add( control );
@@ -695,9 +695,9 @@ namespace Infragistics.Win.UltraWinDock
                     return;
                 }
 
-                if ( null != canidate1 )
+                if ( null != oldParent )
                 {
-                    Form form = canidate1.FindForm();
+                    Form form = oldParent.FindForm();
                     if (false == this.IsDesignMode && form != null && this.ContainsActiveControl( control, form ) )
                     {
                         try
@@ -714,26 +714,26 @@ namespace Infragistics.Win.UltraWinDock
                         }
                     }
 
-                    canidate1.Controls.Remove( control );
+                    oldParent.Controls.Remove( control );
                     control.Parent = null;
                 }
 
                 if ( null != newParent )
                 {
                     newParent.SuspendLayout();
-                    Form canidate2 = newParent.FindForm();
-                    if ( null != canidate2 )
-                        canidate2.SuspendLayout();
+                    Form newParentForm = newParent.FindForm();
+                    if ( null != newParentForm )
+                        newParentForm.SuspendLayout();
 
                     newParent.Controls.Add( control );
                     control.Parent = newParent;
 
-                    if ( null != canidate2 )
+                    if ( null != newParentForm )
                     {
                         newParent.ResumeLayout( false );
-                        canidate2.ResumeLayout( false );
+                        newParentForm.ResumeLayout( false );
 						if ( false == this.IsDesignMode )
-							canidate2.Activate();
+							newParentForm.Activate();
                     }
                     else
                     {
@@ -1149,7 +1149,7 @@ namespace Infragistics.Win.UltraWinDock
 
         private void InitializeControlPanesCollection()
         {
-            this.FindPaneWithCriteria( this.ControlPanes, new DoesPaneMeetCriteria( this.DoesControlPaneExist ) );
+            this.FindPaneWithCriteria( this.ControlPanes, new DoesPaneMeetCriteria( this.AddControlPaneToCollection ) );
         }
 
         private void InitializeUnpinnedTabAreas()

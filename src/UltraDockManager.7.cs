@@ -311,19 +311,19 @@ namespace Infragistics.Win.UltraWinDock
 
 		#endregion UnusedFloatingWindows Property
 
-		#region UninitializedPanes Property
+		#region UnusedUnpinnedTabAreas Property
 
 		internal ArrayList UnusedUnpinnedTabAreas
 		{
 			get
 			{
-				if ( null == this.uninitializedTabAreas )
-					this.uninitializedTabAreas = new ArrayList( 4 );
+				if ( null == this.unusedUnpinnedTabAreas )
+					this.unusedUnpinnedTabAreas = new ArrayList( 4 );
 
-				return this.uninitializedTabAreas;
+				return this.unusedUnpinnedTabAreas;
 			}
 		}
-		#endregion // UninitializedPanes Property
+		#endregion // UnusedUnpinnedTabAreas Property
 
 		#endregion
 
@@ -503,8 +503,8 @@ namespace Infragistics.Win.UltraWinDock
 
 			try
 			{
-				UIPermission uiSup = new UIPermission( UIPermissionWindow.SafeTopLevelWindows );
-				uiSup.Assert( );
+				UIPermission uiPerm = new UIPermission( UIPermissionWindow.SafeTopLevelWindows );
+				uiPerm.Assert( );
 
 				form = pane.Control.FindForm( );
 			}
@@ -705,8 +705,8 @@ namespace Infragistics.Win.UltraWinDock
                 // We must request and Assert UI permission whenever we need to check whether
                 // we are on the correct thread.
                 //
-                UIPermission uiSup = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
-                uiSup.Assert();
+                UIPermission uiPerm = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
+                uiPerm.Assert();
                 // ----------------------------------------------------------------
                 Form form = this.HostControl.FindForm();
 
@@ -841,8 +841,8 @@ namespace Infragistics.Win.UltraWinDock
                 // We must request and Assert UI permission whenever we need to check whether
                 // we are on the correct thread.
                 //
-                UIPermission uiSup = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
-                uiSup.Assert();
+                UIPermission uiPerm = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
+                uiPerm.Assert();
 
 				Form form = this.HostControl.FindForm();
 				if ( form != null )
@@ -884,8 +884,8 @@ namespace Infragistics.Win.UltraWinDock
                 // We must request and Assert UI permission whenever we need to check whether
                 // we are on the correct thread.
                 //
-                UIPermission uiSup = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
-                uiSup.Assert();
+                UIPermission uiPerm = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
+                uiPerm.Assert();
 
 				Form form     = this.hookedHostControlForm;
 				this.hookedHostControlForm = null;
@@ -942,8 +942,8 @@ namespace Infragistics.Win.UltraWinDock
                 // We must request and Assert UI permission whenever we need to check whether
                 // we are on the correct thread.
                 //
-                UIPermission uiSup = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
-                uiSup.Assert();
+                UIPermission uiPerm = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
+                uiPerm.Assert();
 
 				Control p = this.hookedHostControlForm.Parent;
 				if ( null == p )
@@ -1099,9 +1099,9 @@ namespace Infragistics.Win.UltraWinDock
 
 			if ( this.IsDesignMode )
 			{
-				System.ComponentModel.Design.ISelectionService iso = this.GetService( typeof( System.ComponentModel.Design.ISelectionService ) ) as System.ComponentModel.Design.ISelectionService;
+				System.ComponentModel.Design.ISelectionService selectionService = this.GetService( typeof( System.ComponentModel.Design.ISelectionService ) ) as System.ComponentModel.Design.ISelectionService;
 				
-				iso.SetSelectedComponents( new System.ComponentModel.Component[] { pane.Control }, SelectionTypes.Replace );
+				selectionService.SetSelectedComponents( new System.ComponentModel.Component[] { pane.Control }, SelectionTypes.Replace );
 				// always return true since the surface should already be active if
 				// we are able to invoke its' methods
 				return true;
@@ -1114,8 +1114,8 @@ namespace Infragistics.Win.UltraWinDock
 				// We must request and Assert UI permission whenever we need to check whether
 				// we are on the correct thread.
 				//
-				UIPermission uiSup = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
-				uiSup.Assert();
+				UIPermission uiPerm = new UIPermission(UIPermissionWindow.SafeTopLevelWindows);
+				uiPerm.Assert();
 
 				// Select all the tab groups for the pane.
 				//

@@ -159,7 +159,7 @@ namespace Infragistics.Win.UltraWinDock
 		/// size.
 		/// </summary>
 		private UnpinnedTabArea[] tabAreas = new UnpinnedTabArea[4];
-		private ArrayList uninitializedTabAreas = null;
+		private ArrayList unusedUnpinnedTabAreas = null;
 		private AutoHideControl autoHideControl = null;
 		private ArrayList windowDockingAreas = null;
 		private ArrayList dockableWindows = null;
@@ -376,7 +376,7 @@ namespace Infragistics.Win.UltraWinDock
 			this.layoutStyle = LayoutStyleDefault;
 			this.tabAreas = new UnpinnedTabArea[4];
 			
-			this.uninitializedTabAreas = null;
+			this.unusedUnpinnedTabAreas = null;
 			this.autoHideControl = null;
 			this.windowDockingAreas = null;
 			this.dockableWindows = null;
