@@ -131,11 +131,11 @@ namespace Infragistics.Win.UltraWinDock
 					this.paneButtonImageStreams = null;
 				}
 
-				if ( this.contextMenuManager != null )
+				if ( this.contextMenu != null )
 				{
-					this.contextMenuManager.Popup -= new System.EventHandler(this.OnMenuPopup);
-					this.contextMenuManager.Dispose();
-					this.contextMenuManager = null;
+					this.contextMenu.Popup -= new System.EventHandler(this.OnMenuPopup);
+					this.contextMenu.Dispose();
+					this.contextMenu = null;
 				}
 
 				this.DeleteSavedManagerSettings();

@@ -239,11 +239,11 @@ namespace Infragistics.Win.UltraWinDock
             if (group == null)
                 return;
 
-            foreach (DockablePaneBase panel in group.Panes)
+            foreach (DockablePaneBase pane in group.Panes)
             {
-                this.panesCollection.Add(panel.InternalIdString, panel);
-                if (panel is DockableGroupPane)
-                    AddChildPanes((DockableGroupPane)panel);
+                this.panesCollection.Add(pane.InternalIdString, pane);
+                if (pane is DockableGroupPane)
+                    AddChildPanes((DockableGroupPane)pane);
             }
         }
         #endregion //UpdatePanesCollection
@@ -344,13 +344,13 @@ namespace Infragistics.Win.UltraWinDock
         {
             get
             {
-                if (this.contextMenuManager == null)
+                if (this.contextMenu == null)
                 {
-                    this.contextMenuManager = new IGContextMenu();
-                    this.contextMenuManager.Popup += new EventHandler(OnMenuPopup);
+                    this.contextMenu = new IGContextMenu();
+                    this.contextMenu.Popup += new EventHandler(OnMenuPopup);
                 }
 
-                return this.contextMenuManager;
+                return this.contextMenu;
             }
         }
         #endregion //ContextMenu
@@ -513,30 +513,30 @@ namespace Infragistics.Win.UltraWinDock
             {
                 DockableControlPane pane = ((MdiChildFormBase)sourceControl).Pane;
 
-                IGMenuItem mi1 = new IGMenuItem();
-                IGMenuItem mi2 = new IGMenuItem();
-                IGMenuItem mi3 = new IGMenuItem();
+                IGMenuItem hideItem = new IGMenuItem();
+                IGMenuItem floatItem = new IGMenuItem();
+                IGMenuItem mdiChildItem = new IGMenuItem();
 
-                mi1.Text = SR.GetString("ContextMenuHide");
-                mi2.Text = SR.GetString("ContextMenuFloating");
-                mi3.Text = SR.GetString("ContextMenuDockable");
+                hideItem.Text = SR.GetString("ContextMenuHide");
+                floatItem.Text = SR.GetString("ContextMenuFloating");
+                mdiChildItem.Text = SR.GetString("ContextMenuDockable");
 
-                mi1.Click += this.MenuItemClickHandler;
-                mi2.Click += this.MenuItemClickHandler;
-                mi3.Click += this.MenuItemClickHandler;
+                hideItem.Click += this.MenuItemClickHandler;
+                floatItem.Click += this.MenuItemClickHandler;
+                mdiChildItem.Click += this.MenuItemClickHandler;
 
-                mi1.Tag = new MenuItemInfo(pane, MenuItemAction.Hide);
-                mi2.Tag = new MenuItemInfo(pane, MenuItemAction.Float);
-                mi3.Tag = new MenuItemInfo(pane, MenuItemAction.MdiChild);
+                hideItem.Tag = new MenuItemInfo(pane, MenuItemAction.Hide);
+                floatItem.Tag = new MenuItemInfo(pane, MenuItemAction.Float);
+                mdiChildItem.Tag = new MenuItemInfo(pane, MenuItemAction.MdiChild);
 
-                mi1.Enabled = pane.IsButtonEnabled(PaneButton.Close);
-                mi2.Enabled = pane.SettingsResolved.AllowFloating == DefaultableBoolean.True;
+                hideItem.Enabled = pane.IsButtonEnabled(PaneButton.Close);
+                floatItem.Enabled = pane.SettingsResolved.AllowFloating == DefaultableBoolean.True;
 
                 this.ContextMenu.MenuItems.AddRange(new MenuItem[] 
                 {
-                    mi1,
-                    mi2,
-                    mi3
+                    hideItem,
+                    floatItem,
+                    mdiChildItem
                 });
 
                 return;
@@ -589,70 +589,70 @@ namespace Infragistics.Win.UltraWinDock
                     pane = group.SelectedTabPane;
                 }
 
-                IGMenuItem mi1 = new IGMenuItem();
-                IGMenuItem mi2 = new IGMenuItem();
-                IGMenuItem mi3 = null;
+                IGMenuItem hideItem = new IGMenuItem();
+                IGMenuItem floatItem = new IGMenuItem();
+                IGMenuItem autoHideItem = null;
 
                 bool floating = pane.DockedState == DockedState.Floating;
 
-                mi1.Text = SR.GetString("ContextMenuHide");
-                mi2.Text = SR.GetString("ContextMenuFloating");
+                hideItem.Text = SR.GetString("ContextMenuHide");
+                floatItem.Text = SR.GetString("ContextMenuFloating");
 
-                mi1.Click += this.MenuItemClickHandler;
-                mi2.Click += this.MenuItemClickHandler;
+                hideItem.Click += this.MenuItemClickHandler;
+                floatItem.Click += this.MenuItemClickHandler;
 
-                mi1.Tag = new MenuItemInfo(pane, MenuItemAction.Hide);
-                mi2.Tag = new MenuItemInfo(pane, MenuItemAction.Float);
+                hideItem.Tag = new MenuItemInfo(pane, MenuItemAction.Hide);
+                floatItem.Tag = new MenuItemInfo(pane, MenuItemAction.Float);
 
                 if (this.CanCreateMdiChildForms && pane is DockableControlPane)
                 {
-                    IGMenuItem miMdi = new IGMenuItem();
+                    IGMenuItem mdiChildItem = new IGMenuItem();
 
-                    miMdi.Text = SR.GetString("ContextMenuDockable");
+                    mdiChildItem.Text = SR.GetString("ContextMenuDockable");
 
-                    miMdi.Click += this.MenuItemClickHandler;
-                    miMdi.Tag = new MenuItemInfo(pane, MenuItemAction.MdiChild);
-                    miMdi.Checked = true;
+                    mdiChildItem.Click += this.MenuItemClickHandler;
+                    mdiChildItem.Tag = new MenuItemInfo(pane, MenuItemAction.MdiChild);
+                    mdiChildItem.Checked = true;
 
                     if (pane.IsUnpinned)
-                        miMdi.Enabled = false;
+                        mdiChildItem.Enabled = false;
 
-                    this.ContextMenu.MenuItems.Add(miMdi);
+                    this.ContextMenu.MenuItems.Add(mdiChildItem);
                 }
 
                 if (pane.IsUnpinned)
                 {
-                    mi1.Enabled = false;
-                    mi2.Enabled = false;
+                    hideItem.Enabled = false;
+                    floatItem.Enabled = false;
                 }
                 else
                 {
-                    mi1.Enabled = pane.IsButtonEnabled(PaneButton.Close);
+                    hideItem.Enabled = pane.IsButtonEnabled(PaneButton.Close);
                     if (!floating)
-                        mi2.Enabled = pane.SettingsResolved.AllowFloating == DefaultableBoolean.True;
+                        floatItem.Enabled = pane.SettingsResolved.AllowFloating == DefaultableBoolean.True;
                 }
 
-                mi2.Checked = floating;
+                floatItem.Checked = floating;
 
                 if (!floating && this.ShowPinButton)
                 {
-                    mi3 = new IGMenuItem();
-                    mi3.Text = SR.GetString("ContextMenuAutoHide");
+                    autoHideItem = new IGMenuItem();
+                    autoHideItem.Text = SR.GetString("ContextMenuAutoHide");
 
-                    mi3.Click += this.MenuItemClickHandler;
-                    mi3.Tag = new MenuItemInfo(pane, MenuItemAction.AutoHide);
-                    mi3.Checked = pane.IsUnpinned;
-                    mi3.Enabled = pane.IsButtonEnabled(PaneButton.Pin);
+                    autoHideItem.Click += this.MenuItemClickHandler;
+                    autoHideItem.Tag = new MenuItemInfo(pane, MenuItemAction.AutoHide);
+                    autoHideItem.Checked = pane.IsUnpinned;
+                    autoHideItem.Enabled = pane.IsButtonEnabled(PaneButton.Pin);
 
                     this.ContextMenu.MenuItems.AddRange(new MenuItem[] 
                     { 
-                        mi1, 
-                        mi2, 
-                        mi3 
+                        hideItem, 
+                        floatItem, 
+                        autoHideItem 
                     });
                 }
                 else
-                    this.ContextMenu.MenuItems.AddRange(new MenuItem[] { mi1, mi2 });
+                    this.ContextMenu.MenuItems.AddRange(new MenuItem[] { hideItem, floatItem });
             }
         }
         #endregion //OnMenuPopup
@@ -802,9 +802,9 @@ namespace Infragistics.Win.UltraWinDock
                 window.AllowDrop = value;
             }
 
-            foreach (FloatingWindowContainer windowArea in this.FloatingWindows)
+            foreach (FloatingWindowContainer window in this.FloatingWindows)
             {
-                windowArea.AllowDrop = value;
+                window.AllowDrop = value;
             }
 
             if (null != this.AutoHideControl)
@@ -933,14 +933,14 @@ namespace Infragistics.Win.UltraWinDock
                 return;
             }
 
-            foreach (UnpinnedTabArea pane in this.UnpinnedTabAreas)
+            foreach (UnpinnedTabArea tabArea in this.UnpinnedTabAreas)
             {
-                if (pane == null)
+                if (tabArea == null)
                 {
                     continue;
                 }
 
-                foreach (UnpinnedTabManager manager in pane.TabGroups)
+                foreach (UnpinnedTabManager manager in tabArea.TabGroups)
                 {
                     manager.DirtyTabInfo(changeType);
                 }

@@ -37,9 +37,9 @@ namespace Infragistics.Win.UltraWinDock
 		#region Delegates
 
 		/// <summary>
-		/// Method used by DockableWindow to go through the collection of window it holds
+		/// Method used by FindPaneWithCriteria to go through the manager's panes
 		/// and use the criteria that the caller to this code defines in order to determine
-		/// if the window meets the caller's needs.
+		/// if the pane meets the caller's needs.
 		/// </summary>
 		private delegate bool DoesPaneMeetCriteria(DockablePaneBase pane, object criteria);
 

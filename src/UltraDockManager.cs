@@ -190,7 +190,7 @@ namespace Infragistics.Win.UltraWinDock
 		private DragManager dragManager = null;
 		private bool isHostFormActive = false;
 		private Form hookedHostControlForm = null;
-		private IGContextMenu contextMenuManager = null;
+		private IGContextMenu contextMenu = null;
 		private EventHandler menuItemClickHandler = null;
 		private bool initializingComponent = false;
 		private UIElement lastEnteredElement = null;
@@ -403,7 +403,7 @@ namespace Infragistics.Win.UltraWinDock
 			this.isHostFormActive = false;
 			this.hookedHostControlForm = null;
 			
-			this.contextMenuManager = null;
+			this.contextMenu = null;
 			this.menuItemClickHandler = null;
 			this.initializingComponent = false;
 			this.lastEnteredElement = null;
