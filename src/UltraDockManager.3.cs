@@ -155,7 +155,7 @@ namespace Infragistics.Win.UltraWinDock
 
         #endregion DragWindowOpacity
 
-        #region ButtonStyle
+        #region CaptionButtonAlignment
 
         /// <summary>
         /// Determines which side of the pane caption bar the caption buttons (ie. minimize, maximize, close) should be positioned on.
@@ -185,7 +185,7 @@ namespace Infragistics.Win.UltraWinDock
             }
         }
 
-        #endregion ButtonStyle
+        #endregion CaptionButtonAlignment
 
         #region ShowDisabledButtons
 

@@ -165,7 +165,7 @@ namespace Infragistics.Win.UltraWinDock
 				return Rectangle.FromLTRB( left, top, right, bottom );
 			}
 		}
-		#endregion Inner Bound Properties
+		#endregion InnerAreaBounds Properties
 		#region UnpinnedTabArea & Related
 
 		internal UnpinnedTabArea GetTabArea( DockedSide side )
@@ -185,7 +185,7 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		#endregion UnpinnedTabArea & Related
-		#region AutoHidePane
+		#region AutoHideControl
 		internal AutoHideControl AutoHideControl
 		{
 			get
@@ -193,7 +193,7 @@ namespace Infragistics.Win.UltraWinDock
 				return this.autoHideControl;
 			}
 		}
-		#endregion AutoHidePane
+		#endregion AutoHideControl
 		#region Private Properties
 
 		#region WindowDockingAreas Property

@@ -432,14 +432,14 @@ namespace Infragistics.Win.UltraWinDock
 			while (enumerator.MoveNext())
 			{
 				SerializationEntry entry = enumerator.Current;
-				object tempPropId;
+				object entryName;
 				// Hashtable.ContainsKey throws ArgumentNullException for a null key, so the null
 				// check on the name has to come first. Names not found in the table are skipped
 				// silently, which lets the stream carry entries this class does not read.
 				if (entry.Name != null &&
-					 UltraDockManager.hashPropIds.ContainsKey((tempPropId = entry.Name)))
+					 UltraDockManager.hashPropIds.ContainsKey((entryName = entry.Name)))
 				{
-					switch ((PropertyIds)hashPropIds[tempPropId])
+					switch ((PropertyIds)hashPropIds[entryName])
 					{
 						case PropertyIds.Appearances:
 							this.appearances = (AppearancesCollection)Utils.DeserializeProperty(entry, typeof( AppearancesCollection ), this.appearances);
