@@ -33,7 +33,7 @@ namespace Infragistics.Win.UltraWinDock
 		/// <summary>
 		/// Creates the tab of the pane.
 		/// </summary>
-		internal PaneTabItemUIElement( UIElement parent, DockablePaneBase pane ) : base( parent, pane as ITabItem )
+		internal PaneTabItemUIElement( UIElement parent, DockablePaneBase pane ) : base( parent, pane )
 		{
 			this.Context = pane;
 		}

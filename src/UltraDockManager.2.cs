@@ -893,7 +893,7 @@ namespace Infragistics.Win.UltraWinDock
 				// if not use the showPinButton key
 				//
 				if ( this.ShowUnpinnedTabAreas != DefaultableBoolean.Default )
-					return (DefaultableBoolean)this.ShowUnpinnedTabAreas;
+					return this.ShowUnpinnedTabAreas;
 				else
 					if (this.ShowPinButton)
 					return DefaultableBoolean.True;

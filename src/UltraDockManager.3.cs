@@ -1133,7 +1133,7 @@ namespace Infragistics.Win.UltraWinDock
                 }
             }
 
-            if (!ignoreAutoHideControl && null != this.AutoHideControl && ((Control)this.AutoHideControl).Visible)
+            if (!ignoreAutoHideControl && null != this.AutoHideControl && this.AutoHideControl.Visible)
             {
                 DockableControlPane flyoutDockableControlPane = this.AutoHideControl.FlyoutPane;
 

@@ -54,14 +54,14 @@ namespace Infragistics.Win.UltraWinDock
             try
             {
                 foreach ( WindowDockingArea container in this.WindowDockingAreas )
-                    this.UnusedWindowDockingAreas.Add( (object)container );
+                    this.UnusedWindowDockingAreas.Add( container );
                 this.WindowDockingAreas.Clear();
 
                 foreach (DockAreaPane _pane in this.DockAreas)
                 {
-					if (this.UnusedWindowDockingAreas.Contains((object)_pane.Container))
-						this.UnusedWindowDockingAreas.Remove((object)_pane.Container);
-                    this.WindowDockingAreas.Add((object)_pane.Container);
+					if (this.UnusedWindowDockingAreas.Contains(_pane.Container))
+						this.UnusedWindowDockingAreas.Remove(_pane.Container);
+                    this.WindowDockingAreas.Add(_pane.Container);
                 }
 
                 foreach ( DockableWindow c in this.DockableWindows )
@@ -70,9 +70,9 @@ namespace Infragistics.Win.UltraWinDock
 
                 foreach (DockableControlPane _pane in this.ControlPanes)
                 {
-					if (this.UnusedDockableWindows.Contains((object)_pane.Container))
-						this.UnusedDockableWindows.Remove((object)_pane.Container);
-                    this.DockableWindows.Add((object)_pane.Container);
+					if (this.UnusedDockableWindows.Contains(_pane.Container))
+						this.UnusedDockableWindows.Remove(_pane.Container);
+                    this.DockableWindows.Add(_pane.Container);
                 }
 
                 foreach ( FloatingWindowContainer c in this.FloatingWindows )
@@ -83,16 +83,16 @@ namespace Infragistics.Win.UltraWinDock
                 {
                     if (_pane.DockedState != DockedState.Docked && _pane.Container != null)
                     {
-						if (this.UnusedFloatingWindows.Contains((object)_pane.Container.Parent))
-							this.UnusedFloatingWindows.Remove((object)_pane.Container.Parent);
-                        this.FloatingWindows.Add((object)_pane.Container.Parent);
+						if (this.UnusedFloatingWindows.Contains(_pane.Container.Parent))
+							this.UnusedFloatingWindows.Remove(_pane.Container.Parent);
+                        this.FloatingWindows.Add(_pane.Container.Parent);
                     }
                 }
 
 				foreach ( DockableWindow c in this.UnusedDockableWindows )
 				{
 					c.ControlPane = null;
-					this.DestroyControl( (System.Windows.Forms.Control)c );
+					this.DestroyControl( c );
 				}
 
 				this.UnusedDockableWindows.Clear();
@@ -100,13 +100,13 @@ namespace Infragistics.Win.UltraWinDock
 				foreach ( WindowDockingArea c in this.UnusedWindowDockingAreas )
 				{
 					c.DockAreaPane = null;
-					this.DestroyControl( (System.Windows.Forms.Control)c );
+					this.DestroyControl( c );
 				}
 
 				this.UnusedWindowDockingAreas.Clear();
 
 				foreach ( FloatingWindowContainer c in this.UnusedFloatingWindows )
-					this.DestroyControl( (System.Windows.Forms.Control)c );
+					this.DestroyControl( c );
 				
                 this.UnusedFloatingWindows.Clear();
             }
@@ -200,14 +200,14 @@ namespace Infragistics.Win.UltraWinDock
 					// null when the window can't be made for lack of trust: the area stays without one
 					if (null != floater)
 					{
-						this.ReparentControl((System.Windows.Forms.Control)container, (System.Windows.Forms.Control)floater);
+						this.ReparentControl(container, floater);
 
 						floater.Owner = this.hookedHostControlForm;
 						floater.Initialize(pane);
 					}
 				}
 				else
-					this.ReparentControl((System.Windows.Forms.Control)container, this.HostControl as System.Windows.Forms.Control);
+					this.ReparentControl(container, this.HostControl);
 			}
             container.Dock = DockAreaPane.DockedLocationToDockStyle(pane.DockedLocation);
 
@@ -629,7 +629,7 @@ namespace Infragistics.Win.UltraWinDock
             control.Dock = DockedSideToDockStyle( side );
             control.Owner = this;
             this.SetTabArea( control );
-            this.ReparentControl( control, this.HostControl as System.Windows.Forms.Control );
+            this.ReparentControl( control, this.HostControl );
         }
 
         #endregion // CreateUnpinnedTabArea    
@@ -743,7 +743,7 @@ namespace Infragistics.Win.UltraWinDock
                 else
                     control.Parent = null;
 
-                this.ResetTreeToolTips( (System.Windows.Forms.Control)control );
+                this.ResetTreeToolTips( control );
 
                 // Fix for bug where changing the options of a data bound
                 // multiline textbox can make the control not take
@@ -847,7 +847,7 @@ namespace Infragistics.Win.UltraWinDock
             }
 
             this.autoHideControl.Owner = this;
-            this.ReparentControl( this.autoHideControl, this.HostControl as System.Windows.Forms.Control );
+            this.ReparentControl( this.autoHideControl, this.HostControl );
         }
 
         #endregion // AutoHide     

@@ -1168,7 +1168,7 @@ namespace Infragistics.Win.UltraWinDock
 					// Since the pane is inside a form, set the ActiveControl to be our 
 					// calculated active control.
 					//
-					((ContainerControl)form).ActiveControl = activeControlToSet;
+					form.ActiveControl = activeControlToSet;
 				}
 				else
 				{
@@ -1180,7 +1180,7 @@ namespace Infragistics.Win.UltraWinDock
 					if ( null != p )
 						p.ActiveControl = activeControlToSet;
 					else
-						((ContainerControl)pane.Container).ActiveControl = activeControlToSet;
+						pane.Container.ActiveControl = activeControlToSet;
 				}
 
 				CodeAccessPermission.RevertAssert( );

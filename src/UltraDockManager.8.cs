@@ -841,7 +841,7 @@ namespace Infragistics.Win.UltraWinDock
                         if (control == null || control.IsDisposed || control.Disposing)
                             return;
 
-                        IUltraControlElement element = (IUltraControlElement)control;
+                        IUltraControlElement element = control;
                         if (element == null || element.MainUIElement == null)
                             return;
 

@@ -279,7 +279,7 @@ namespace Infragistics.Win.UltraWinDock
 
 			// Values cast from an integer that are not members of DockManagerEventIds are dropped
 			// here, before the in-progress count is touched.
-			if( !Enum.IsDefined(typeof(DockManagerEventIds), (DockManagerEventIds)id) )
+			if( !Enum.IsDefined(typeof(DockManagerEventIds), id) )
 			{
 				return;
 			}
