@@ -1103,7 +1103,7 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         [LocalizedDescription("LD_UltraDockManager_P_SplitterBarWidth")]
 		[LocalizedCategory("LC_Appearance")]
-		[DefaultValue(5)]
+		[DefaultValue(SplitterBarWidthDefault)]
 		public int SplitterBarWidth
 		{
 			get

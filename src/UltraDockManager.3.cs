@@ -126,7 +126,7 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         [LocalizedDescription("LD_UltraDockManager_P_DragWindowOpacity")]
         [LocalizedCategory("LC_Appearance")]
-        [DefaultValue(0.5)]
+        [DefaultValue(DragWindowOpacityDefault)]
         public double DragWindowOpacity
         {
             get

@@ -949,10 +949,7 @@ namespace Infragistics.Win.UltraWinDock
 
 
 			
-			// The splitter bar width default of 5 and the drag window opacity default of 0.5 are
-			// literals here. They must match the values the component starts with, or settings
-			// equal to those starting values will still be written to the stream.
-			if ( this.splitterBarWidth != 5 )
+			if ( this.splitterBarWidth != SplitterBarWidthDefault )
 				Utils.SerializeProperty( info, "SplitterBarWidth", this.splitterBarWidth );
 
 			if ( !this.useDefaultContextMenus )
@@ -970,7 +967,7 @@ namespace Infragistics.Win.UltraWinDock
 			if ( this.dragWindowColor != UltraDockManager.DragWindowColorDefault )
 				Utils.SerializeProperty( info, "DragWindowColor", this.dragWindowColor );
 
-			if ( this.dragWindowOpacity != 0.5 )
+			if ( this.dragWindowOpacity != DragWindowOpacityDefault )
 				Utils.SerializeProperty( info, "DragWindowOpacity", this.dragWindowOpacity );
 
 			// Far is the default caption button alignment, so only Near is written.

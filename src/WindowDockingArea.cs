@@ -141,7 +141,7 @@ namespace Infragistics.Win.UltraWinDock
 		/// </summary>
 		internal static int GetCaptionHeight( Control control, UltraDockManager manager )
 		{
-			int imageHeight = manager != null ? manager.ImageSizeCaptionResolved.Height : 16;
+			int imageHeight = manager != null ? manager.ImageSizeCaptionResolved.Height : UltraDockManager.DefaultImageSizeCaption.Height;
 			return Math.Max( Math.Max( control.Font.Height, imageHeight ), 14 ) + 4;
 		}
 
