@@ -807,11 +807,7 @@ namespace Infragistics.Win.UltraWinDock
 			// get the appropriate image
 			if ( this.paneButtonImages[ index ] == null )
 			{
-				Stream stream;
-
-				Module module = typeof( UltraDockManager ).Module;
-
-				stream = module.Assembly.GetManifestResourceStream( typeof( UltraDockManager ), resName );
+				Stream stream = typeof( UltraDockManager ).Module.Assembly.GetManifestResourceStream( typeof( UltraDockManager ), resName );
 
 				// The stream is kept with the image because GDI+ needs the source stream to stay
 				// open for the lifetime of an image made by Image.FromStream.

@@ -179,9 +179,7 @@ namespace Infragistics.Win.UltraWinDock
 		{
 			DockedSide side = DockStyleToDockedSide( tabArea.Dock );
 
-			int idx = (int)side;
-			
-			this.tabAreas[ idx ] = tabArea;
+			this.tabAreas[ (int)side ] = tabArea;
 		}
 
 		#endregion UnpinnedTabArea & Related

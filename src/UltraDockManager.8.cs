@@ -446,9 +446,7 @@ namespace Infragistics.Win.UltraWinDock
                 MenuItemInfo info = (MenuItemInfo)menuItem.Tag;
                 DockablePaneBase pane = info.pane;
 
-                MenuItemAction command = info.action;
-
-                switch (command)
+                switch (info.action)
                 {
                     case MenuItemAction.MdiChild:
                         {
