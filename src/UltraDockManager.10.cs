@@ -6,10 +6,6 @@ using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinDock
 {
-	/// <summary>
-	/// The piece of the <see cref="UltraDockManager"/> that holds its static initialization
-	/// and the <see cref="AlphaBlendEnabled"/> property.
-	/// </summary>
 	public partial class UltraDockManager
 	{
 		#region Static constructor
