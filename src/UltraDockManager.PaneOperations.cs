@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Design;
 using System.IO;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.ComponentModel;
